@@ -1,0 +1,7 @@
+/// <summary>
+/// Implementers expose the name that identifies their sale.
+/// </summary>
+public interface IIAPSale
+{
+    string SaleName { get; }
+}

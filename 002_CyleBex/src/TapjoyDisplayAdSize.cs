@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public enum TapjoyDisplayAdSize {
+	/// <summary>
+	/// The Description attribute holds the size text, such as 320x50.
+	/// </summary>
+	[System.ComponentModel.Description("320x50")]
+	SIZE_320X50,
+	[System.ComponentModel.Description("640x100")]
+    SIZE_640X100,
+	[System.ComponentModel.Description("768x90")]
+    SIZE_768X90
+}

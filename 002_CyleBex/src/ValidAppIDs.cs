@@ -1,0 +1,80 @@
+using UnityEngine;
+
+/// <summary>
+/// Values are implicit, so inserting or reordering members renumbers every later key.
+/// </summary>
+public enum ValidAppIDs
+{
+	/// <summary>
+	/// Add new keys just above InvalidAppID so earlier keys keep their numbers.
+	/// </summary>
+	AarkiClientSecurityID,
+	AarkiPlacementID,
+	AarkiPostbackSecurityID,
+	AdMobID,
+	AdMobMediationID,
+	AppleID,
+	ChartboostID,
+	ChartboostSignature,
+	FlurryID,
+	InternalCrossPromotionID,
+	JumptapAdSpotAlias,
+	JumptapAlias,
+	JumptapSiteAlias,
+	MarketplaceSKU,
+	MarketplaceURL,
+	MillennialMediaBannerID,
+	PackageBundleID,
+	PlayhavenID,
+	PlayhavenInterstitial,
+	PlayhavenSecret,
+	TapjoyID,
+	TapjoyPayPerActionID,
+	TapjoySecretKey,
+	W3iID,
+	W3iLegacyID,
+	AndroidKeyName,
+	AndroidKeyPassword,
+	AndroidKeystorePassword,
+	AmazonAppID,
+	AmazonAppKey,
+	FacebookID,
+	FacebookURLSuffix,
+	KontagentQAKey,
+	KontagentProductionKey,
+	AndroidPublicKey,
+	CrittercismID,
+	FacebookSecretKey,
+	FacebookCallbackUrl,
+	TwitterConsumerKey,
+	TwitterConsumerSecret,
+	TwitterCallbackUrl,
+	FlurryVideoPlacementIDs,
+	FlurryVideoMediationPlacement,
+	PushWooshAppID,
+	PushWooshProjectID,
+	MillennialMediaTrackingID,
+	InMobiBannerID,
+	InMobiInterstitialID,
+	MoPubBannerID,
+	MoPubInterstitialID,
+	MillennialMediaInterstitialID,
+	LeanPlumID,
+	LeanPlumDevelopmentKey,
+	LeanPlumProductionKey,
+	AppsFlyerDevelopmentKey,
+	FyberAppID,
+	FyberSecurityKey,
+	AppLovinSDKKey,
+	VungleAppID,
+	HyprMXDistributorID,
+	HyprMXPropertyID,
+	AdColonyAppID,
+	AdColonyV4VZoneID,
+	AdMobInterstitialId,
+
+	/// <summary>
+	/// Keep this last; it is the fallback for a key that was not matched.
+	/// </summary>
+	InvalidAppID,
+}
