@@ -26,7 +26,7 @@ public class AdSystemForSeasons : MonoBehaviour
 		// Debug builds log verbosely.
 		if (Debug.isDebugBuild)
 		{
-			DebugManager.LogLevel = LogLevel.VERBOSE;
+			DebugManager.LogLevel = LogLevel.LogVerbose;
 		}
 		AdSystemForSeasons.refresh_ad_profile();
 		SessionManager.OnApplicationResumeEvent += new Action<bool>(this.on_application_resume);

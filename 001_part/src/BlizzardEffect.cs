@@ -85,7 +85,7 @@ public class BlizzardEffect : MonoBehaviour
 		GameObject[] coins;
 		int i = 0;
 		GameObject[] array = coins = this.m_coins;
-		for (int length = ((Array)array).Length; i < length; i++)
+		for (int length = ((System.Array)array).Length; i < length; i++)
 		{
 			// Spawned coins may already be destroyed. Clearing the tag makes the survivors
 			// ordinary coins again.

@@ -26,7 +26,7 @@ public class CrossPromo : MonoBehaviour
 		// Kept across scene loads so server callbacks still reach this object.
 		DontDestroyOnLoad(this);
 
-		m_this_app_ID = System.Convert.ToInt32( AppIDs.get_string_id(ValidAppIDs.Christmas_ID) );
+		m_this_app_ID = System.Convert.ToInt32( AppIDs.get_string_id(ValidAppIDs.InternalCrossPromotionID) );
 		
 		m_cross_promo_id = PlayerPrefs.GetString("m_cross_promo_id", string.Empty);
 		

@@ -166,7 +166,7 @@ public class CyleBexJavascriptProxy : MonoBehaviour
 		// gives 60 seconds.
 		int in_seconds = (int)((float)num3 * offline_regen_rate);
 		RegenNotificationData data = new RegenNotificationData (game_type, in_seconds, num2);
-		notification.regen_data = data;
+		notification.set_regen_data (data);
 		return true;
 	}
 	
@@ -205,7 +205,7 @@ public class CyleBexJavascriptProxy : MonoBehaviour
 		float offline_regen_rate = CollectionBonus.get_offline_regen_rate (game_type);
 		int in_seconds = (int)((float)(i - num) * offline_regen_rate);
 		RegenNotificationData data = new RegenNotificationData (game_type, in_seconds, i);
-		notification.regen_data = data;
+		notification.set_regen_data (data);
 		return true;
 	}	
 	

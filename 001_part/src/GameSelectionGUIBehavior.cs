@@ -514,7 +514,7 @@ public virtual void UpdateStats()
         {
             // In the editor the purchase is skipped and the machine is unlocked directly through
             // the proxy.
-            GameObject IAPObject = SeasonsIAP.js_proxy;
+            GameObject IAPObject = SeasonsIAP.get_js_proxy();
             if(IAPObject != null)
             {
                 IAPObject.SendMessage("unlock_machine","Easter");
@@ -535,7 +535,7 @@ public virtual void UpdateStats()
         }
         else if(Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor)
         {
-            GameObject IAPObject = SeasonsIAP.js_proxy;
+            GameObject IAPObject = SeasonsIAP.get_js_proxy();
             if(IAPObject != null)
             {
                 IAPObject.SendMessage("unlock_machine","Valentines");

@@ -5,6 +5,7 @@ public class GameSelectionSceneBehavior : MonoBehaviour
 {	
 	public void Awake()
 	{
+		ChristmasMigration.Migrate_Old_Christmas_Player_Prefs_To_Holidays();
 		/**
 		 * HACK: I do not want this screen to rotate into portrait if autorotation is on in iOS
 		 */
@@ -18,6 +19,7 @@ public class GameSelectionSceneBehavior : MonoBehaviour
 	public void Start() 
 	{
 		GameState.game_type = "GameSelection";
+		CrossPromo.last_game_played_hack_for_delay = sTools.Get_Pref("last_game_played", "unknown");
 		
 		GameState.sound_is_on = PlayerPrefs.GetInt("sound_onoff", 1);
 		

@@ -125,6 +125,7 @@ public class InAppPurchasing : MonoBehaviour
 	        return;
 	    }
 		
+		StartCoroutine( communicating_with_itunes_text_coroutine() );
 		iapOffer.purchase ();
 	}
 	

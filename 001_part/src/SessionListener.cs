@@ -30,7 +30,7 @@ SessionListener listens for dispatched messages from SessionManager, and relays 
 		// after level changes.
 		DontDestroyOnLoad( gameObject );
 
-		SessionManager.OnApplicationPauseEvent += on_application_pause;
+		SessionManager.OnApplicationPauseEvent += (session_ending) => on_application_pause(session_ending);
 		SessionManager.OnApplicationQuitEvent  += on_application_quit;
 
 	}

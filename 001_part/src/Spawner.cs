@@ -1183,6 +1183,15 @@ public partial class Spawner : MonoBehaviour
 		}
 	}
 
+	public virtual void Remove_Coin(GameObject coin)
+	{
+		foreach (Array coins in new Array[] { m_gold_coins_in_game, m_gold_coins_using_box_in_game, m_special_coins_in_game })
+			for (int i = coins.length - 1; i >= 0; i--)
+				if (coins[i] == coin)
+					coins.RemoveAt(i);
+		UnityEngine.Object.Destroy(coin);
+	}
+
 	public virtual void Main()
 	{
 	}

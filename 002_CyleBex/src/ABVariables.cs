@@ -51,7 +51,7 @@ public class ABVariables
   /// Pattern shared by every getter: read the remote value, report it, then in debug mode read a
   /// PlayerPrefs override once and cache it for the rest of the session.
   /// </summary>
-  static public float get_fixed_delta_timestep()
+  static public float fixed_delta_timestep { get
   {
     string key_name = "FIXED_DELTA_TIMESTEP";
     float ab_var_value = FIXED_DELTA_TIMESTEP.Value;
@@ -74,11 +74,11 @@ public class ABVariables
     // two must be kept distinct when setting overrides by hand.
     m_fixed_delta_timestep = PlayerPrefs.GetFloat(key_name, ab_var_value);
     return m_fixed_delta_timestep;
-  }
+  } }
 
   static public int m_christmas_starting_rear_coin = 0;
   static private bool m_christmas_starting_rear_coin_was_set = false;
-    static public int get_christmas_starting_rear_coin()
+    static public int christmas_starting_rear_coin { get
     {
         string key_name = "CHRISTMAS_STARTING_REAR_COIN";
         int ab_var_value = CHRISTMAS_STARTING_REAR_COIN.Value;
@@ -95,11 +95,11 @@ public class ABVariables
         m_christmas_starting_rear_coin_was_set = true;
         m_christmas_starting_rear_coin = PlayerPrefs.GetInt( key_name, ab_var_value );
         return m_christmas_starting_rear_coin;
-    }
+    } }
 
     static public int m_christmas_starting_front_coin = 0;
   static private bool m_christmas_starting_front_coin_was_set = false;
-    static public int get_christmas_starting_front_coin()
+    static public int christmas_starting_front_coin { get
     {
         string key_name = "CHRISTMAS_STARTING_FRONT_COIN";
         int ab_var_value = CHRISTMAS_STARTING_FRONT_COIN.Value;
@@ -116,11 +116,11 @@ public class ABVariables
         m_christmas_starting_front_coin_was_set = true;
         m_christmas_starting_front_coin = PlayerPrefs.GetInt( key_name, ab_var_value );
         return m_christmas_starting_front_coin;
-    }
+    } }
 
     static public int m_use_transparent_out_of_coins_popup = 0;
     static private bool m_use_transparent_out_of_coins_popup_was_set = false;
-    static public int get_use_transparent_out_of_coins_popup()
+    static public int use_transparent_out_of_coins_popup { get
     {
         string key_name = "USE_TRANSPARENT_OUT_OF_COINS";
         int ab_var_value = USE_TRANSPARENT_OUT_OF_COINS.Value;
@@ -135,11 +135,11 @@ public class ABVariables
         m_use_transparent_out_of_coins_popup_was_set = true;
         m_use_transparent_out_of_coins_popup = PlayerPrefs.GetInt( key_name, ab_var_value );
         return m_use_transparent_out_of_coins_popup;
-    }
+    } }
 
     static public float m_out_of_coins_popup_delay = 0f;
     static private bool m_out_of_coins_popup_delay_was_set = false;
-    static public float get_out_of_coins_popup_delay()
+    static public float out_of_coins_popup_delay { get
     {
         string key_name = "OUT_OF_COINS_POPUP_DELAY";
         float ab_var_value = OUT_OF_COINS_POPUP_DELAY.Value;
@@ -154,11 +154,11 @@ public class ABVariables
         m_out_of_coins_popup_delay_was_set = true;
         m_out_of_coins_popup_delay = PlayerPrefs.GetFloat( key_name, ab_var_value );
         return m_out_of_coins_popup_delay;
-    }
+    } }
 
     static public int m_increase_to_box_coin_chance = 0;
     static private bool m_increase_to_box_coin_chance_was_set = false;
-    static public int get_increase_to_box_coin_chance()
+    static public int increase_to_box_coin_chance { get
     {
         string key_name = "INCREASE_TO_BOX_COIN_CHANCE";
         int ab_var_value = INCREASE_TO_BOX_COIN_CHANCE.Value;
@@ -173,11 +173,11 @@ public class ABVariables
         m_increase_to_box_coin_chance_was_set = true;
         m_increase_to_box_coin_chance = PlayerPrefs.GetInt( key_name, ab_var_value );
         return m_increase_to_box_coin_chance;
-    }
+    } }
 
     static public int m_extra_coins_after_giant = 0;
     static private bool m_extra_coins_after_giant_was_set = false;
-    static public int get_extra_coins_after_giant()
+    static public int extra_coins_after_giant { get
     {
         string key_name = "EXTRA_COINS_AFTER_GIANT";
         int ab_var_value = EXTRA_COINS_AFTER_GIANT.Value;
@@ -192,7 +192,7 @@ public class ABVariables
         m_extra_coins_after_giant_was_set = true;
         m_extra_coins_after_giant = PlayerPrefs.GetInt( key_name, ab_var_value );
         return m_extra_coins_after_giant;
-    }
+    } }
 
     static public float m_ad_system_is_busy_timeout = 0f;
   static private bool m_ad_system_is_busy_timeout_was_set = false;
@@ -253,7 +253,7 @@ public class ABVariables
   
   static public int m_use_interpolation = 0;
   static private bool m_use_interpolation_was_set = false;
-  static public int get_use_interpolation()
+  static public int use_interpolation { get
   {
     string key_name = "USE_INTERPOLATION";
     int ab_var_value = USE_INTERPOLATION.Value;
@@ -268,11 +268,11 @@ public class ABVariables
 
     m_use_interpolation = PlayerPrefs.GetInt(key_name, ab_var_value);
     return m_use_interpolation;
-  }
+  } }
   
   static public int m_use_mass_changers = 0;
   static private bool m_use_mass_changers_was_set = false;
-  static public int get_use_mass_changers()
+  static public int use_mass_changers { get
   {
     string key_name = "USE_MASS_CHANGERS";
     int ab_var_value = USE_MASS_CHANGERS.Value;
@@ -287,7 +287,7 @@ public class ABVariables
 
     m_use_mass_changers = PlayerPrefs.GetInt(key_name, ab_var_value);
     return m_use_mass_changers;
-  }
+  } }
 
   /// <summary>
   /// Plain flag with no remote variable behind it; nothing in this class sets it.
@@ -296,7 +296,7 @@ public class ABVariables
   
   static public int m_new_base_regen_limit = 0;
   static private bool m_new_base_regen_limit_was_set = false;
-  static public int get_new_base_regen_limit()
+  static public int new_base_regen_limit { get
   {
     string key_name = "NEW_BASE_REGEN_LIMIT";
     int ab_var_value = NEW_BASE_REGEN_LIMIT.Value;
@@ -311,11 +311,11 @@ public class ABVariables
 
     m_new_base_regen_limit = PlayerPrefs.GetInt(key_name, ab_var_value);
     return m_new_base_regen_limit;
-  }
+  } }
   
   static public int m_offline_regen_speed_group_new = 0;
   static private bool m_offline_regen_speed_group_new_was_set = false;
-  static public int get_offline_regen_speed_group_new()
+  static public int offline_regen_speed_group_new { get
   {
     string key_name = "OFFLINE_REGEN_SPEED_GROUP_NEW";
     int ab_var_value = OFFLINE_REGEN_SPEED_GROUP_NEW.Value;
@@ -330,7 +330,7 @@ public class ABVariables
 
     m_offline_regen_speed_group_new = PlayerPrefs.GetInt(key_name, ab_var_value);
     return m_offline_regen_speed_group_new;
-  }
+  } }
     
     static public int m_notify_at_half_coins = 0;
     static private bool m_notify_at_half_coins_was_set = false;

@@ -52,7 +52,7 @@ public sealed class IAPOffer : MonoBehaviour
 
 	private IEnumerator purchase_coroutine(ITransactionInfo info)
 	{
-		while(info.Status == TransactionResult.Pending)
+		while(info.Status == TransactionResult.Ongoing)
 		{
 			yield return new WaitForEndOfFrame();
 		}

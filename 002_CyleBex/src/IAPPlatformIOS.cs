@@ -67,13 +67,24 @@ public class IAPPlatformIOS : IAPPlatformImpl<TransactionInfoIOS>
 
 	private void begin_restore_transactions()
 	{
+		AppStore.Instance.restore(delegate(string product_id)
+		{
+			IAPOffer offer = IAPManager.Instance.get_offer_by_offer_id(product_id);
+			if (offer != null)
+				offer.unlock_entitlements();
+		});
 	}
 	#endregion IIAPPlatformImpl
 
 	#region IAPPlatformImpl
 	protected override void make_purchase_internal(TransactionInfoIOS info)
 	{
-
+		AppStore.Instance.purchase(info.ProductID, delegate(string error)
+		{
+			info.Error = error;
+			info.Status = (error == null) ? TransactionResult.Successful : TransactionResult.Failed;
+			m_active_transaction = null;
+		});
 	}
 	#endregion IAPPlatformImpl
 }

@@ -28,22 +28,22 @@ public class MetricsJavascriptInformationConverter
 		}
 
 		private static string s_machine_name = "";
-		public static void set_machine_name(string machine_name)
+		public static string machine_name { set
 		{
-			s_machine_name = machine_name;
-		}
+			s_machine_name = value;
+		} }
 
-		public static void set_coin_balance(int coin_balance)
+		public static int coin_balance { set
 		{
-			s_global_params[COIN_BALANCE_KEY] = (object)coin_balance;
-		}
+			s_global_params[COIN_BALANCE_KEY] = (object)value;
+		} }
 
-		public static void set_player_level(int level)
+		public static int player_level { set
 		{
-			s_global_params[PLAYER_LEVEL_KEY] = (object)level;
+			s_global_params[PLAYER_LEVEL_KEY] = (object)value;
 			// The byte cast wraps levels above 255. For example, level 256 is sent as 0.
-			Metrics.set_global_event_level((byte)level);
-		}
+			Metrics.set_global_event_level((byte)value);
+		} }
 
 		public void add_param(string key, string val)
 		{

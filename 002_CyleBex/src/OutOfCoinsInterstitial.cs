@@ -48,9 +48,9 @@ public class OutOfCoinsInterstitial : MonoBehaviour
 		s_no_coins_interstitial_enabled = status;
 	}
 
-	public static void set_num_player_coins(int count)
+	public static int num_player_coins { set
 	{
-		s_num_player_coins = count;
+		s_num_player_coins = value;
 
 		if (s_num_player_coins == 0)
 		{
@@ -59,17 +59,17 @@ public class OutOfCoinsInterstitial : MonoBehaviour
 			s_singleton.StartCoroutine(s_singleton.start_ooc_dialog_grace_period_timer());
 			show_out_of_coins_interstitial();
 		}
-	}
+	} }
 
-	public static void set_is_new_player(bool status)
+	public static bool is_new_player { set
 	{
-		s_is_new_player = status;
-	}
+		s_is_new_player = value;
+	} }
 
-	public static void set_was_purchase_made(bool status)
+	public static bool was_purchase_made { set
 	{
-		s_was_purchase_made = status;
-	}
+		s_was_purchase_made = value;
+	} }
 
 	static void show_out_of_coins_interstitial()
 	{

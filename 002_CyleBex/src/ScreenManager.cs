@@ -8,19 +8,20 @@ public class ScreenManager : MonoBehaviour
 
 	public enum ScreenType : int
 	{
-		Main,
-		Menu,
-		Welcome,
-		Shop,
-		Collections,
-		Quit,
-		LENGTH
+		MACHINE,
+		MENU,
+		WELCOME,
+		SHOP,
+		COLLECTION,
+		QUIT_GAME,
+		LENGTH,
+		MACHINE_SCREEN = MACHINE
 	}
 	
 	// x-view-abstract
 	private static int[] CAMERA_POSITIONS = { 0, 10, -7, -10, 7, -15 };
 
-	private static ScreenType m_current_screen = ScreenType.Main;
+	private static ScreenType m_current_screen = ScreenType.MACHINE;
 
 	private static ScreenManager s_instance = null;
 	public void Awake()
@@ -52,14 +53,10 @@ public class ScreenManager : MonoBehaviour
 		m_current_screen = new_screen;
 	}
 
-	public static void set_screen(ScreenType screen)
+	public static ScreenType screen
 	{
-		// Changes the current screen without moving the camera or raising the change event.
-		m_current_screen = screen;
-	}
-
-	public static ScreenType get_screen()
-	{
-		return m_current_screen;
+		// Setting changes the current screen without moving the camera or raising the change event.
+		set { m_current_screen = value; }
+		get { return m_current_screen; }
 	}
 }

@@ -1,0 +1,10 @@
+/// <summary>
+/// Forwards AppLovin calls to its iOS plugin.
+/// </summary>
+public class GCAppLovin
+{
+    public static void init()
+    {
+        AppLovinPlugin.init();
+    }
+}

@@ -1,0 +1,5 @@
+public interface ITransactionInfo
+{
+	TransactionResult Status { get; }
+	string Error { get; }
+}

@@ -1,0 +1,7 @@
+public enum Platform
+{
+	ANDROID,
+	IOS_IPHONE,
+	IOS_IPAD,
+	Android = ANDROID
+}

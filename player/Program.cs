@@ -1,0 +1,130 @@
+// The console start: opens GameSelection and plays the typed commands, one a line, doing the engine's part
+// (touches, keys, time, the physics' trigger reports, the device's pause and network); after each command it
+// prints what changed on screen.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+static class Program
+{
+	const string HELP = "commands: tap NAME, swipe DX, wait SECONDS, tray N, side N, key escape|menu, offline, online, pause, resume, answer dontask|later|rate, show, quit";
+	static Dictionary<string, string> shown = new Dictionary<string, string>();
+
+	static void Main(string[] args)
+	{
+		Scenes.Automations = args.Contains("--automations");
+		EngineHost.SceneBuilder = Scenes.Build;
+		Application.LoadLevel("GameSelection");
+		EngineHost.Frame();
+		Console.WriteLine(HELP);
+		Report(false);
+		for (string line; !EngineHost.QuitRequested && (line = Console.ReadLine()) != null; )
+		{
+			string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0) continue;
+			if (Console.IsInputRedirected) Console.WriteLine("> " + line.Trim());
+			if (words[0] == "quit") break;
+			Do(words[0], words.Length > 1 ? words[1].Trim() : "");
+			Report(words[0] == "show");
+		}
+		EngineHost.Quit();
+	}
+
+	static void Do(string command, string arg)
+	{
+		switch (command)
+		{
+			case "tap": Tap(arg); break;
+			case "swipe":
+				// Across the upper part of the screen, where the selection carousel takes swipes.
+				float dx = float.Parse(arg), x = Screen.width / 2f - dx / 2, y = Screen.height * 0.8f;
+				Touch(TouchPhase.Began, x, y);
+				Touch(TouchPhase.Moved, x + dx / 2, y);
+				Touch(TouchPhase.Ended, x + dx, y);
+				break;
+			case "wait": EngineHost.Run(float.Parse(arg)); break;
+			case "tray": Enter("Pan_Player", int.Parse(arg)); break;
+			case "side": Enter("Pan_Carnie_Left", int.Parse(arg)); break;
+			case "key":
+				EngineHost.PressKey(arg == "menu" ? KeyCode.Menu : KeyCode.Escape);
+				EngineHost.Frame();
+				break;
+			case "offline": EngineHost.InternetReachable = false; break;
+			case "online": EngineHost.InternetReachable = true; break;
+			case "pause": EngineHost.Pause(true); break;
+			case "resume": EngineHost.Pause(false); EngineHost.Frame(); break;
+			case "answer":
+				if (!EtceteraAndroidManager.answer_review_prompt(arg)) Console.WriteLine("(no review prompt takes that answer)");
+				EngineHost.Frame();
+				break;
+			case "show": break;
+			default: Console.WriteLine(HELP); break;
+		}
+	}
+
+	// A touch that begins and ends on the object's point of the screen.
+	static void Tap(string name)
+	{
+		GameObject target = GameObject.Find(name);
+		Vector3 point = target ? Camera.main.WorldToScreenPoint(target.transform.position) : Vector3.zero;
+		if (!target || !OnScreen(target.transform.position))
+		{
+			Console.WriteLine("(" + name + " is not on screen)");
+			return;
+		}
+		Touch(TouchPhase.Began, point.x, point.y);
+		Touch(TouchPhase.Ended, point.x, point.y);
+	}
+
+	static void Touch(TouchPhase phase, float x, float y)
+	{
+		EngineHost.QueueTouches(new Touch { phase = phase, position = new Vector2(x, y) });
+		EngineHost.Frame();
+	}
+
+	// The coins and prizes nearest the front edge fall into the tray or a gutter, one a physics step, and the
+	// trigger there hears of each as the physics engine tells it.
+	static void Enter(string trigger, int count)
+	{
+		GameObject target = GameObject.Find(trigger);
+		if (!target)
+		{
+			Console.WriteLine("(no " + trigger + " in this scene)");
+			return;
+		}
+		var falling = Object.FindObjectsOfType(typeof(Rigidbody)).Select(body => ((Rigidbody)body).gameObject)
+			.Where(g => g.GetComponent<Coin>() || g.tag == "Trinket").OrderBy(g => g.transform.position.z).Take(count).ToList();
+		foreach (GameObject item in falling)
+		{
+			if (item) target.SendMessage("OnTriggerEnter", item.GetComponent<Collider>());
+			EngineHost.Frame();
+		}
+	}
+
+	static bool OnScreen(Vector3 position)
+	{
+		Camera camera = Camera.main;
+		Vector3 p = camera ? camera.WorldToScreenPoint(position) : new Vector3(-1, -1, -1);
+		return p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+	}
+
+	// The scene, the machine's screen and coins, the texts showing and the buttons and pop-ups that show or hide.
+	static void Report(bool all)
+	{
+		var now = new Dictionary<string, string>();
+		now["scene"] = "scene " + Application.loadedLevelName;
+		if (Object.FindObjectOfType(typeof(ScreenManager))) now["screen"] = "screen " + ScreenManager.screen;
+		if (GameState.game_script) now["coins"] = "coins " + GameState.player_coins;
+		foreach (TextMesh text in Object.FindObjectsOfType(typeof(TextMesh)))
+			if (text.text != "" && (text.GetComponent<PopupMessage>() || OnScreen(text.transform.position)))
+				now[text.name] = text.name + ": \"" + text.text.Replace("\n", "\\n") + "\"";
+		foreach (GameObject shows in Scenes.Reported)
+			if (shows && shows.activeInHierarchy && OnScreen(shows.transform.position)) now[shows.name] = "+" + shows.name;
+		foreach (var line in now)
+			if (all || !shown.TryGetValue(line.Key, out string before) || before != line.Value) Console.WriteLine(line.Value);
+		foreach (string gone in shown.Keys.Except(now.Keys)) Console.WriteLine("-" + gone);
+		shown = now;
+	}
+}

@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class NotificationsReviewCrossPromoTests
+{
+	public NotificationsReviewCrossPromoTests()
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.GetTempFileName());
+		EngineHost.Reset();
+		NotificationServices.CancelAllLocalNotifications();
+	}
+
+	[Fact]
+	public void Pause_schedules_the_max_regen_notification_only_while_enabled()
+	{
+		GameObject proxy = new GameObject("JSProxy");
+		proxy.AddComponent<CyleBexJavascriptProxy>();
+		SeasonsIAP.js_proxy = proxy;
+		PlayerPrefs.SetString("last_game_played", "Christmas");
+		PlayerPrefs.SetInt("Christmas_total_coins", 10);
+
+		GameObject notifications = new GameObject("NotificationManager");
+		notifications.AddComponent<NotificationsManager>();
+		notifications.AddComponent<MaxRegenNotification>();
+		notifications.AddComponent<NotificationManager>();
+		EngineHost.Frame();
+
+		DateTime before = DateTime.Now;
+		EngineHost.Pause(true);
+		LocalNotification[] scheduled = NotificationServices.scheduledLocalNotifications;
+		Assert.Single(scheduled);
+		// No offline gap: the 30 coins missing to the limit of 40, at the offline rate of 2 each.
+		Assert.InRange(scheduled[0].fireDate, before.AddMinutes(60), DateTime.Now.AddMinutes(60));
+
+		EngineHost.Pause(false);
+		Assert.Empty(NotificationServices.scheduledLocalNotifications);
+
+		NotificationsManager.Instance.NotificationsEnabled = false;
+		EngineHost.Pause(true);
+		Assert.Empty(NotificationServices.scheduledLocalNotifications);
+	}
+
+	[Fact]
+	public void Dont_ask_again_keeps_the_review_prompt_away_from_the_next_launch()
+	{
+		GameObject dialog = new GameObject("RateUsDialog");
+		dialog.AddComponent<RateUsDialog>();
+		EngineHost.Frame();
+
+		RateUsDialog.show();
+		Assert.True(EtceteraAndroidManager.answer_review_prompt("later"));
+		RateUsDialog.show();
+		Assert.True(EtceteraAndroidManager.answer_review_prompt("dontask"));
+
+		// The next launch reads the answer back.
+		UnityEngine.Object.Destroy(dialog);
+		EngineHost.Frame();
+		new GameObject("RateUsDialog").AddComponent<RateUsDialog>();
+		EngineHost.Frame();
+		RateUsDialog.show();
+		Assert.False(EtceteraAndroidManager.answer_review_prompt("rate"));
+	}
+
+	[Fact]
+	public void Cross_promotion_points_become_coins_on_the_machine_last_played_once()
+	{
+		PlayerPrefs.SetString("last_game_played", "Christmas");
+		PlayerPrefs.SetInt("Christmas_total_coins", 100);
+		GameObject cross_promo = new GameObject("CrossPromo");
+		cross_promo.AddComponent<CrossPromo>();
+		cross_promo.AddComponent<CrossPromoEventListener>();
+		cross_promo.AddComponent<CrossPromoManager>();
+		new GameObject("GameSelection").AddComponent<GameSelectionSceneBehavior>();
+		EngineHost.Frame();
+
+		GameObject manager = GameObject.Find("CrossPromoManager");
+		// The first total seen on this device counts as already received.
+		manager.SendMessage("crossPromoPointsDidLoad", "50");
+		Assert.Equal(100, PlayerPrefs.GetInt("Christmas_total_coins"));
+		manager.SendMessage("crossPromoPointsDidLoad", "80");
+		Assert.Equal(130, PlayerPrefs.GetInt("Christmas_total_coins"));
+		manager.SendMessage("crossPromoPointsDidLoad", "80");
+		Assert.Equal(130, PlayerPrefs.GetInt("Christmas_total_coins"));
+	}
+}
