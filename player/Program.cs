@@ -7,7 +7,7 @@ using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-static class Program
+public static class Program
 {
 	const string HELP = "commands: tap NAME, swipe DX, wait SECONDS, tray N, side N, key escape|menu, offline, online, pause, resume, answer dontask|later|rate, show, quit";
 	static Dictionary<string, string> shown = new Dictionary<string, string>();
@@ -29,6 +29,7 @@ static class Program
 			Do(words[0], words.Length > 1 ? words[1].Trim() : "");
 			Report(words[0] == "show");
 		}
+		if (EngineHost.QuitRequested) Console.WriteLine("(the game quit)");
 		EngineHost.Quit();
 	}
 
@@ -65,7 +66,7 @@ static class Program
 	}
 
 	// A touch that begins and ends on the object's point of the screen.
-	static void Tap(string name)
+	public static void Tap(string name)
 	{
 		GameObject target = GameObject.Find(name);
 		Vector3 point = target ? Camera.main.WorldToScreenPoint(target.transform.position) : Vector3.zero;
@@ -86,7 +87,7 @@ static class Program
 
 	// The coins and prizes nearest the front edge fall into the tray or a gutter, one a physics step, and the
 	// trigger there hears of each as the physics engine tells it.
-	static void Enter(string trigger, int count)
+	public static void Enter(string trigger, int count)
 	{
 		GameObject target = GameObject.Find(trigger);
 		if (!target)
@@ -94,13 +95,24 @@ static class Program
 			Console.WriteLine("(no " + trigger + " in this scene)");
 			return;
 		}
-		var falling = Object.FindObjectsOfType(typeof(Rigidbody)).Select(body => ((Rigidbody)body).gameObject)
-			.Where(g => g.GetComponent<Coin>() || g.tag == "Trinket").OrderBy(g => g.transform.position.z).Take(count).ToList();
-		foreach (GameObject item in falling)
+		foreach (GameObject item in OnBoard().OrderBy(g => g.transform.position.z).Take(count).ToList())
 		{
 			if (item) target.SendMessage("OnTriggerEnter", item.GetComponent<Collider>());
 			EngineHost.Frame();
 		}
+	}
+
+	// The coins and prizes on the board.
+	static IEnumerable<GameObject> OnBoard()
+	{
+		return Object.FindObjectsOfType(typeof(Rigidbody)).Select(body => ((Rigidbody)body).gameObject).Where(g => g.GetComponent<Coin>() || g.tag == "Trinket");
+	}
+
+	// How many plain coins, and the special coins and prizes by name.
+	static string Board()
+	{
+		var plain = OnBoard().Where(g => g.GetComponent<Coin>() && g.GetComponent<Coin>().m_coin_type == 0).ToList();
+		return "board: " + plain.Count + " coins " + string.Join(" ", OnBoard().Except(plain).Select(g => g.name.Replace("(Clone)", "")));
 	}
 
 	static bool OnScreen(Vector3 position)
@@ -119,12 +131,14 @@ static class Program
 		if (GameState.game_script) now["coins"] = "coins " + GameState.player_coins;
 		foreach (TextMesh text in Object.FindObjectsOfType(typeof(TextMesh)))
 			if (text.text != "" && (text.GetComponent<PopupMessage>() || OnScreen(text.transform.position)))
-				now[text.name] = text.name + ": \"" + text.text.Replace("\n", "\\n") + "\"";
+				now["text " + text.name] = text.name + ": \"" + text.text.Replace("\n", "\\n") + "\"";
 		foreach (GameObject shows in Scenes.Reported)
-			if (shows && shows.activeInHierarchy && OnScreen(shows.transform.position)) now[shows.name] = "+" + shows.name;
+			if (shows && shows.activeInHierarchy && OnScreen(shows.transform.position) && !now.ContainsKey("text " + shows.name)) now["+" + shows.name] = "+" + shows.name;
+		if (all) now["board"] = Board();
 		foreach (var line in now)
 			if (all || !shown.TryGetValue(line.Key, out string before) || before != line.Value) Console.WriteLine(line.Value);
-		foreach (string gone in shown.Keys.Except(now.Keys)) Console.WriteLine("-" + gone);
+		foreach (string gone in shown.Keys.Except(now.Keys)) Console.WriteLine("-" + gone.Substring(gone.IndexOfAny(new[] { ' ', '+' }) + 1));
+		now.Remove("board");
 		shown = now;
 	}
 }

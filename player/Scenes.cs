@@ -39,9 +39,9 @@ public static class Scenes
 		"RateUsDialog|SessionManager||||||RateUsDialog|m_rate_us_dialog_title=Rate Coin Dozer Seasons;m_rate_us_dialog_question=Enjoying the game? Please rate it.",
 		"GameSelectionScene||||||| GameSelectionSceneBehavior",
 		"PersistentGameSelected||||||0|PersistentGameSelected",
-		"Main Camera||0 4 -14|29.7 0 0||MainCamera||Camera GameSelectionCameraBehavior|gameSceneModels=ChristmasModel EasterModel ValentinesModel",
+		"Main Camera||0 4 14|29.7 180 0||MainCamera||Camera GameSelectionCameraBehavior|gameSceneModels=ChristmasModel EasterModel ValentinesModel",
 		"ExitPrompt||||||0|ExitPrompt",
-		"ModelParent|||344.1 180 0",
+		"ModelParent|||344.1 0 0",
 		"ModelRotator|ModelParent||||||GameSelectionGameModelRotatorBehavior|gameSceneModels=ChristmasModel EasterModel ValentinesModel;radius=3;gameSelectionGUI=GameSelectionGUI;m_exit_prompt=ExitPrompt",
 		"ChristmasModel|ModelRotator||||||art",
 		"EasterModel|ModelRotator||||||art",
@@ -94,8 +94,9 @@ public static class Scenes
 			"HoleFiller_Left|TRANS_HOLE_FILLERS|-1.2 0 0||0.2 0.3 0.2|||body",
 			"HoleFiller_Right|TRANS_HOLE_FILLERS|1.2 0 0||0.2 0.3 0.2|||body",
 			"ObjectMassChanger||0 0.1 -1.5||2.4 0.2 0.5|||Collider ObjectMassChanger|m_new_mass_of_objects_entering_cube=1;m_is_first_cube=1",
-			"Pan_Player||0 -0.3 -2.8||2.6 0.2 0.3|||Collider Pan_Player TutorialPopup|TEXT_TOTAL_COINS=Text_Coins;TRANS_BONUS_MESSAGES=#6;"
-				+ "TEXT_COIN_INCOME_POPUP;TEXT_GC_OBJS;S_PROMPT_TRY_TAPPING;S_PROMPT_DOUBLE_TRIPLE;S_PROMPT_COIN_ATTACK",
+			"Pan_Player||0 -0.3 -2.8||2.6 0.2 0.3|||Collider Pan_Player TutorialPopup|TEXT_TOTAL_COINS=Text_Coins;"
+				+ "TEXT_COIN_INCOME_POPUP;TEXT_GC_OBJS;S_PROMPT_TRY_TAPPING;S_PROMPT_DOUBLE_TRIPLE;S_PROMPT_COIN_ATTACK;TRANS_BONUS_MESSAGES="
+				+ string.Join(" ", Messages.Take(6)) + ";" + string.Join(";", Messages.Skip(6)),
 			"Pan_Carnie_Left||-1.45 -0.3 -1||0.2 0.2 3|||Collider Pan_Carnie",
 			"Pan_Carnie_Right||1.45 -0.3 -1||0.2 0.2 3|||Collider Pan_Carnie",
 			"Sound|||||||Sound",
@@ -119,6 +120,8 @@ public static class Scenes
 			"OBJ_B_FREE_COINS|Screen_Machine|0 -0.78 1.5||0.1 0.06 0.02|||btn",
 			"OBJ_B_PRIZES|Screen_Machine|0.45 -0.78 1.5||0.1 0.06 0.02|||btn",
 			"OBJ_NO_COINS_ARROWS_PARENT|Screen_Machine|0 -0.65 1.5||||0R|art",
+			// The tray's messages rest out of sight at y -50 and float up from -0.3 when they show.
+			"Messages|Screen_Machine|0 0 1.5",
 			"S_PROMPT_TRY_TAPPING|Screen_Machine|0 0.2 1.5||||0R|ArrowPrompt",
 			"S_PROMPT_DOUBLE_TRIPLE|Screen_Machine|0 0.2 1.5||||0R|ArrowPrompt",
 			"S_PROMPT_COIN_ATTACK|Screen_Machine|0 0.2 1.5||||0R|ArrowPrompt",
@@ -127,9 +130,9 @@ public static class Scenes
 			"TRANS_PLUS_1_REGEN|Screen_Machine|0 0.1 1.5||||0R|art",
 			"OutOfCoinsPopup|Screen_Machine|0 0 1.4|||||OutOfCoinsPopup|OBJ_POPUP_OPAQUE;OBJ_POPUP_TRANSPARENT;TEXT_TIMER=OBJ_TIMER;OBJ_TIMER;"
 				+ "OBJ_B_FREE;OBJ_B_BUY;OBJ_B_CLOSE;OBJ_BACKGROUND",
-			"OBJ_BACKGROUND|OutOfCoinsPopup||||||0|art",
-			"OBJ_POPUP_OPAQUE|OutOfCoinsPopup||||||0R|art",
-			"OBJ_POPUP_TRANSPARENT|OutOfCoinsPopup||||||0R|art",
+			"OBJ_BACKGROUND|OutOfCoinsPopup|||||0|art",
+			"OBJ_POPUP_OPAQUE|OutOfCoinsPopup|||||0R|art",
+			"OBJ_POPUP_TRANSPARENT|OutOfCoinsPopup|||||0R|art",
 			"OBJ_TIMER|OutOfCoinsPopup|0 0.1 0||||0|txt",
 			"OBJ_B_FREE|OutOfCoinsPopup|-0.3 -0.3 0||0.1 0.06 0.02||0|btn",
 			"OBJ_B_BUY|OutOfCoinsPopup|0 -0.3 0||0.1 0.06 0.02||0|btn",
@@ -177,6 +180,7 @@ public static class Scenes
 			"OBJ_B_SELL|OBJ_PRIZE_INFO_AREA|0.45 0 0||0.1 0.06 0.02|||btn",
 			"PRIZE_COLLECTION_BACK_BUTTON|Screen_Collections|-0.45 -0.8 1.5||0.1 0.06 0.02|||btn",
 		};
+		rows.AddRange(Messages.Select(message => message + "|Messages|0 -50 0||||R|art"));
 		for (int coin = 0; coin < CoinNames.Length; coin++)
 			rows.Add("Coin_" + CoinNames[coin] + "||||0.3 0.3 0.05||0|body Coin|COLLIDER=.;m_coin_type=" + coin);
 		for (int set = 0; set < collections.Length; set++)
@@ -194,6 +198,13 @@ public static class Scenes
 		}
 		return rows.ToArray();
 	}
+
+	static readonly string[] Messages =
+	{
+		"TRANS_BONUS_MESSAGES0", "TRANS_BONUS_MESSAGES1", "TRANS_BONUS_MESSAGES2", "TRANS_BONUS_MESSAGES3", "TRANS_BONUS_MESSAGES4",
+		"TRANS_BONUS_MESSAGES5", "TRANS_PRIZE_MESSAGE", "TRANS_BLUE_COIN_MESSAGE", "TRANS_RED_COIN_MESSAGE", "TRANS_GIFT_COIN_MESSAGE",
+		"TRANS_SILVER_COIN_MESSAGE", "TRANS_COIN_WALL_MESSAGE", "TRANS_BONUS_XP_MESSAGE", "TRANS_BLIZZARD_COIN_MESSAGE"
+	};
 
 	static string Id(string collection) { return collection.Replace(" ", ""); }
 	static string Members(string id, string kind) { return string.Join(" ", Enumerable.Range(0, 4).Select(m => id + kind + m)); }

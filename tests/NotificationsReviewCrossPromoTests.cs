@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,13 +18,14 @@ public class NotificationsReviewCrossPromoTests
 	{
 		GameObject proxy = new GameObject("JSProxy");
 		proxy.AddComponent<CyleBexJavascriptProxy>();
-		SeasonsIAP.js_proxy = proxy;
 		PlayerPrefs.SetString("last_game_played", "Christmas");
 		PlayerPrefs.SetInt("Christmas_total_coins", 10);
 
 		GameObject notifications = new GameObject("NotificationManager");
 		notifications.AddComponent<NotificationsManager>();
-		notifications.AddComponent<MaxRegenNotification>();
+		MaxRegenNotification max_regen = notifications.AddComponent<MaxRegenNotification>();
+		// The texts are scene data, as the inspector gives them.
+		typeof(MaxRegenNotification).GetField("m_random_alert_body_text", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(max_regen, new string[] { "{0} coins in {1}!" });
 		notifications.AddComponent<NotificationManager>();
 		EngineHost.Frame();
 
@@ -31,8 +33,9 @@ public class NotificationsReviewCrossPromoTests
 		EngineHost.Pause(true);
 		LocalNotification[] scheduled = NotificationServices.scheduledLocalNotifications;
 		Assert.Single(scheduled);
-		// No offline gap: the 30 coins missing to the limit of 40, at the offline rate of 2 each.
-		Assert.InRange(scheduled[0].fireDate, before.AddMinutes(60), DateTime.Now.AddMinutes(60));
+		// No offline gap: the 30 coins missing to the limit of 40, at 9 offline minutes each.
+		Assert.InRange(scheduled[0].fireDate, before.AddMinutes(270), DateTime.Now.AddMinutes(270));
+		Assert.Equal("40 coins in Christmas!", scheduled[0].alertBody);
 
 		EngineHost.Pause(false);
 		Assert.Empty(NotificationServices.scheduledLocalNotifications);

@@ -1,23 +1,22 @@
 using LeanplumSDK;
 
 /// <summary>
-/// A remotely tuned value: its default until the A/B service's variables arrive, then the
+/// A remotely tuned value: its default until the A/B service's variables have arrived, then the
 /// service's value for its name, if it holds one.
 /// </summary>
 public class ABVariable<T>
 {
-  private T m_value;
+  private string m_name;
+  private T m_default_value;
 
   public ABVariable(string name, T default_value)
   {
-    m_value = default_value;
+    m_name = name;
+    m_default_value = default_value;
 
-    // Subscribing is also what starts the service (ABTestManager.Instance).
-    ABTestManager.OnDownloadsFinished += delegate
-    {
-      object value;
-      m_value = Leanplum.Variables.TryGetValue(name, out value) ? (T)value : default_value;
-    };
+    // Nothing to do when the variables arrive, but subscribing is what makes ABTestManager wait
+    // for the advertiser ID and start the service.
+    ABTestManager.OnDownloadsFinished += delegate { };
   }
 
   // No bundle ships with the game: the service sends the platform's one or there is none.
@@ -28,6 +27,12 @@ public class ABVariable<T>
 
   public T Value
   {
-    get { return m_value; }
+    get
+    {
+      object value;
+      if (ABTestManager.DownloadsFinished && Leanplum.Variables.TryGetValue(m_name, out value))
+        return (T)value;
+      return m_default_value;
+    }
   }
 }

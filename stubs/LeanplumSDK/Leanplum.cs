@@ -1,4 +1,4 @@
-// Stands in for the Leanplum SDK (A/B tests and analytics): keeps what it is told and hands a started session its variables.
+// Stands in for the Leanplum SDK (A/B tests and analytics): keeps what it is told and gives a started session its variables' values.
 using System;
 using System.Collections.Generic;
 
@@ -15,7 +15,7 @@ namespace LeanplumSDK
 		public static bool StatePaused;
 		public static readonly List<(string Event, double Value, string Info, IDictionary<string, object> Parameters)> Events = new List<(string, double, string, IDictionary<string, object>)>();
 
-		// The values the service holds for the app's variables, as its dashboard (or a test) sets them.
+		// The values the service holds for the app's variables, as its dashboard (or a test) sets them; a started session reads them.
 		public static readonly Dictionary<string, object> Variables = new Dictionary<string, object>();
 
 		public static event Action VariablesChangedAndNoDownloadsPending;
@@ -31,13 +31,7 @@ namespace LeanplumSDK
 			StartAttributes = attributes;
 			HasStarted = true;
 			if (Started != null) Started(true);
-			SendVariables();
-		}
-
-		// A started session receives the variables' values: at its start, and again when they change.
-		public static void SendVariables()
-		{
-			if (HasStarted && VariablesChangedAndNoDownloadsPending != null) VariablesChangedAndNoDownloadsPending();
+			if (VariablesChangedAndNoDownloadsPending != null) VariablesChangedAndNoDownloadsPending();
 		}
 
 		public static void Track(string name) { Track(name, 0, null, null); }
@@ -48,7 +42,7 @@ namespace LeanplumSDK
 		public static void Track(string name, double value, string info) { Track(name, value, info, null); }
 		public static void Track(string name, double value, string info, IDictionary<string, object> parameters)
 		{
-			Events.Add((name, value, info, parameters == null ? null : new Dictionary<string, object>(parameters)));
+			Events.Add((name, value, info, parameters));
 		}
 
 		public static void AdvanceTo(string state) { AdvanceTo(state, null, null); }

@@ -1,0 +1,143 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The machine's jobs, in the scenes the player builds, driven by touches and the tray as the player drives them.
+public class MachineTests
+{
+	// A scene from the player's tables, past its start; a machine shows its board.
+	static void open(string scene, string pref = null, int value = 0)
+	{
+		EngineHost.Reset();
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.GetTempFileName());
+		if (pref != null)
+			PlayerPrefs.SetInt(pref, value);
+		EngineHost.SceneBuilder = Scenes.Build;
+		Application.LoadLevel(scene);
+		EngineHost.Run(0.5f);
+		if (GameState.ingameui_script)
+			GameState.ingameui_script.set_camera_to_machine();
+	}
+
+	static int prizes_in_play { get { return GameState.collections_manager_script.a_obj_trinkets_in_play_area.length; } }
+
+	[Fact]
+	public void A_drop_costs_a_coin_and_the_seventh_within_the_window_is_refused()
+	{
+		open("Christmas");
+		int coins = GameState.player_coins, on_board = GameState.spawner_script.Get_Total_Coins();
+		for (int i = 0; i < 7; i++)
+			Program.Tap("floor_Button");
+		Assert.Equal(coins - 6, GameState.player_coins);
+		Assert.Equal(on_board + 6, GameState.spawner_script.Get_Total_Coins());
+		EngineHost.Run(4);
+		Program.Tap("floor_Button");
+		Assert.Equal(coins - 7, GameState.player_coins);
+	}
+
+	[Fact]
+	public void A_coin_in_the_tray_gives_a_coin_and_its_XP()
+	{
+		open("Christmas");
+		int coins = GameState.player_coins;
+		float xp = Progression.current_xp;
+		Program.Enter("Pan_Player", 1);
+		Assert.Equal(coins + 1, GameState.player_coins);
+		Assert.Equal(xp + Progression.basic_coin_xp, Progression.current_xp);
+	}
+
+	[Fact]
+	public void Streaks_add_their_bonus_until_it_is_enough_for_a_bonus_drop()
+	{
+		open("Christmas");
+		int prizes = prizes_in_play;
+		// A streak of two adds 23 of the 40 a first bonus drop needs; a second one passes it.
+		Program.Enter("Pan_Player", 2);
+		EngineHost.Run(1.5f);
+		Assert.Equal(prizes, prizes_in_play);
+		Program.Enter("Pan_Player", 2);
+		EngineHost.Run(1.5f);
+		Assert.Equal(prizes + 1, prizes_in_play);
+	}
+
+	[Fact]
+	public void Bonus_drops_give_a_prize_every_third_and_special_coins_between()
+	{
+		open("Christmas", "Christmas_not_a_fresh_install", 1);
+		string order = "";
+		for (int i = 0; i < 6; i++)
+		{
+			int prizes = prizes_in_play, specials = GameState.spawner_script.m_special_coins_in_game.length;
+			GameState.pan_player_script.Determine_Bonus_Type();
+			EngineHost.Run(0.1f);
+			order += prizes_in_play > prizes ? "P" : GameState.spawner_script.m_special_coins_in_game.length > specials ? "S" : "-";
+		}
+		Assert.Equal("PSSPSS", order);
+	}
+
+	// Levels up once and names the bonus that came of it from what it did to the board.
+	static string level_up()
+	{
+		Spawner spawner = GameState.spawner_script;
+		int gold = spawner.m_gold_coins_in_game.length + spawner.m_gold_coins_using_box_in_game.length;
+		int specials = spawner.m_special_coins_in_game.length, limit = Progression.extra_limit_increase;
+		bool walls = GameState.game_script.TRANS_HOLE_FILLERS.gameObject.activeSelf;
+		GameState.progression_script.Add_XP((int)(Progression.level_req - Progression.current_xp) + 1);
+		EngineHost.Run(3);
+		int new_specials = spawner.m_special_coins_in_game.length - specials;
+		if (!walls && GameState.game_script.TRANS_HOLE_FILLERS.gameObject.activeSelf) return "walls";
+		if (spawner.m_gold_coins_in_game.length + spawner.m_gold_coins_using_box_in_game.length >= gold + 8) return "shower";
+		if (Progression.extra_limit_increase == limit + 1) return "limit";
+		return new_specials == 7 ? "silver" : new_specials == 4 ? "specials" : new_specials == 1 ? "giant" : "?";
+	}
+
+	[Fact]
+	public void Level_ups_give_their_bonuses_in_each_machines_order()
+	{
+		open("Christmas");
+		Assert.Equal(new[] { "walls", "shower", "giant", "silver", "limit" }, new[] { level_up(), level_up(), level_up(), level_up(), level_up() });
+		open("Valentines");
+		Assert.Equal(new[] { "specials", "giant", "shower", "walls", "silver", "limit" },
+			new[] { level_up(), level_up(), level_up(), level_up(), level_up(), level_up() });
+	}
+
+	[Fact]
+	public void The_regen_timer_adds_a_coin_below_the_limit_only()
+	{
+		open("Christmas");
+		Program.Tap("floor_Button");
+		int coins = GameState.player_coins;
+		Assert.True(coins < CollectionBonus.get_coin_regen_limit("Christmas"));
+		EngineHost.Run(CollectionBonus.get_online_regen_rate("Christmas") + 1);
+		Assert.Equal(coins + 1, GameState.player_coins);
+		EngineHost.Run(CollectionBonus.get_online_regen_rate("Christmas") + 1);
+		Assert.Equal(CollectionBonus.get_coin_regen_limit("Christmas"), GameState.player_coins);
+	}
+
+	[Fact]
+	public void Selling_a_prize_from_its_collection_gives_its_value()
+	{
+		open("Christmas", "Christmas_collectable00", 2);
+		Program.Tap("OBJ_B_PRIZES");
+		Program.Tap("Stars0");
+		int coins = GameState.player_coins;
+		Program.Tap("OBJ_B_SELL");
+		Assert.Equal(1, PlayerPrefs.GetInt("Christmas_collectable00"));
+		Assert.Equal("x1", Scenes.Built["Stars0"].GetComponent<TextMesh>().text);
+		Assert.Equal(coins + GameState.collections_manager_script.COLLECTIONS_ARRAY[0].TRINKET_VALUE, GameState.player_coins);
+	}
+
+	[Theory]
+	[InlineData(49, true)]
+	[InlineData(50, false)]
+	public void Valentines_stays_locked_until_Christmas_reaches_level_50(int level, bool locked)
+	{
+		int xp = 0;
+		for (Progression.Loading_Determine_Level_And_Level_Reqs(xp); Progression.current_level < level; Progression.Loading_Determine_Level_And_Level_Reqs(++xp)) { }
+		open("GameSelection", "Christmas_current_xp", xp);
+		Assert.Equal(locked, GameState.is_valentines_locked);
+		Assert.Equal(!locked, Scenes.Built["valentine_button"].activeSelf);
+		Assert.Equal(locked, (bool)Scenes.Built["buy_it_now_valentines_button"]);
+	}
+}
