@@ -11,11 +11,17 @@ public static class Program
 {
 	const string HELP = "commands: tap NAME, swipe DX, wait SECONDS, tray N, side N, key escape|menu, offline, online, pause, resume, answer dontask|later|rate, show, quit";
 	static Dictionary<string, string> shown = new Dictionary<string, string>();
+	static bool loaded;
 
 	static void Main(string[] args)
 	{
 		Scenes.Automations = args.Contains("--automations");
-		EngineHost.SceneBuilder = Scenes.Build;
+		EngineHost.SceneBuilder = name =>
+		{
+			Console.WriteLine("(loading " + name + ")");
+			Scenes.Build(name);
+			loaded = true;
+		};
 		Application.LoadLevel("GameSelection");
 		EngineHost.Frame();
 		Console.WriteLine(HELP);
@@ -27,6 +33,8 @@ public static class Program
 			if (Console.IsInputRedirected) Console.WriteLine("> " + line.Trim());
 			if (words[0] == "quit") break;
 			Do(words[0], words.Length > 1 ? words[1].Trim() : "");
+			// A scene just loaded shows once its scripts have started.
+			for (; loaded; EngineHost.Frame()) loaded = false;
 			Report(words[0] == "show");
 		}
 		if (EngineHost.QuitRequested) Console.WriteLine("(the game quit)");

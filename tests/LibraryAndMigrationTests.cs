@@ -86,4 +86,11 @@ public class LibraryAndMigrationTests
 		Assert.Equal(1, status);
 		Assert.Equal("Snow|Day", name);
 	}
+
+	[Fact]
+	public void Singleton_hands_out_the_instance_of_its_scene()
+	{
+		NotificationsManager manager = new GameObject("notifications").AddComponent<NotificationsManager>();
+		Assert.Same(manager, NotificationsManager.Instance);
+	}
 }
