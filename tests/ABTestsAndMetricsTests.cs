@@ -14,7 +14,7 @@ public class ABTestsAndMetricsTests
 	}
 
 	[Fact]
-	public void Fixed_timestep_is_the_service_value_if_it_holds_one_else_the_default()
+	public void Fixed_timestep_is_the_clamped_service_value_if_it_holds_one_else_the_default()
 	{
 		GameState game = new GameObject("GameState").AddComponent<GameState>();
 
@@ -23,11 +23,11 @@ public class ABTestsAndMetricsTests
 		// The device's id started the service when the A/B variables were first read.
 		Assert.Equal(SystemInfo.deviceUniqueIdentifier, Leanplum.StartAttributes["advertiser_id"]);
 
-		Leanplum.Variables["Fixed_Delta_Timestep"] = 0.025f;
+		Leanplum.Variables["Fixed_Delta_Timestep"] = 0.05f;
 		try
 		{
 			game.Set_Fixed_Timestep();
-			Assert.Equal(0.025f, Time.fixedDeltaTime);
+			Assert.Equal(0.027f, Time.fixedDeltaTime);
 		}
 		finally
 		{
