@@ -105,4 +105,24 @@ public class PurchaseTests
 		Assert.Equal("Purchase Cancelled", popup_text());
 		Assert.False(shop.was_purchase_made());
 	}
+
+	[Fact]
+	public void A_new_install_gets_back_only_what_was_paid()
+	{
+		InAppPurchasing shop = make_shop();
+		AppStore.Instance.pays = true;
+		shop.purchase_item("remove_ads");
+		EngineHost.Run(1f);
+		AppStore.Instance.pays = false;
+		shop.purchase_item("valentines");
+		EngineHost.Run(1f);
+
+		PlayerPrefs.DeleteAll();
+		UnityEngine.Object.Destroy(shop.gameObject);
+		make_shop();
+		EngineHost.Run(1f);
+
+		Assert.Equal(1, PlayerPrefs.GetInt("IAB_no_ads"));
+		Assert.False(PlayerPrefs.HasKey("IAB_valentine"));
+	}
 }

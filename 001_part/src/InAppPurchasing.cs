@@ -36,6 +36,12 @@ public class InAppPurchasing : MonoBehaviour
 		
 		load_data();
 		
+		if (sTools.Get_Pref(RESTORED_TRANSACTIONS_PREF, 0) == 0)
+		{
+			IAPManager.Instance.restore_transactions();
+			sTools.Set_Pref(RESTORED_TRANSACTIONS_PREF, 1);
+		}
+		
 		// Either saved no-ads flag turns ads off.
 		if ( sTools.Get_Pref("IAP_no_ads", 0) == 1 || sTools.Get_Pref("IAB_no_ads", 0) == 1 )
 		{

@@ -67,6 +67,14 @@ public class IAPManager : MonoBehaviour
 		}
 	}
 
+	public void restore_transactions()
+	{
+		if (m_platform != null)
+		{
+			m_platform.restore_transactions();
+		}
+	}
+
 	public IAPOffer get_offer_by_offer_id(string offer_id)
 	{
 		return m_offers.FirstOrDefault(offer => offer.OfferID == offer_id);
