@@ -32,7 +32,8 @@ public static class Program
 			if (words.Length == 0) continue;
 			if (Console.IsInputRedirected) Console.WriteLine("> " + line.Trim());
 			if (words[0] == "quit") break;
-			Do(words[0], words.Length > 1 ? words[1].Trim() : "");
+			try { Do(words[0], words.Length > 1 ? words[1].Trim() : ""); }
+			catch (FormatException) { Console.WriteLine(HELP); }
 			// A scene just loaded shows once its scripts have started.
 			for (; loaded; EngineHost.Frame()) loaded = false;
 			Report(words[0] == "show");
@@ -142,7 +143,7 @@ public static class Program
 				now["text " + text.name] = text.name + ": \"" + text.text.Replace("\n", "\\n") + "\"";
 		foreach (GameObject shows in Scenes.Reported)
 			if (shows && shows.activeInHierarchy && OnScreen(shows.transform.position) && !now.ContainsKey("text " + shows.name)) now["+" + shows.name] = "+" + shows.name;
-		if (all) now["board"] = Board();
+		if (all && GameState.game_script) now["board"] = Board();
 		foreach (var line in now)
 			if (all || !shown.TryGetValue(line.Key, out string before) || before != line.Value) Console.WriteLine(line.Value);
 		foreach (string gone in shown.Keys.Except(now.Keys)) Console.WriteLine("-" + gone.Substring(gone.IndexOfAny(new[] { ' ', '+' }) + 1));

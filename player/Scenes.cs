@@ -209,7 +209,7 @@ public static class Scenes
 	static string Id(string collection) { return collection.Replace(" ", ""); }
 	static string Members(string id, string kind) { return string.Join(" ", Enumerable.Range(0, 4).Select(m => id + kind + m)); }
 
-	public static string[] Table(string scene)
+	static string[] Table(string scene)
 	{
 		switch (scene)
 		{

@@ -10,7 +10,8 @@ public class AdSystemTests
 	void start_ad_system()
 	{
 		EngineHost.Reset();
-		AdSystemForSeasons.refresh_ad_profile();
+		// The no-ads flag is a static that a purchase test may have left on.
+		AdSystemForSeasons.set_ads_disabled(false);
 		AdSystem.OnInterstitialDismissedEvent += () => m_dismissed++;
 	}
 
