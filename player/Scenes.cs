@@ -36,7 +36,7 @@ public static class Scenes
 		"OutOfCoinsInterstitial|SessionManager||||||OutOfCoinsInterstitial",
 		"CrossPromo|SessionManager||||||CrossPromo CrossPromoEventListener",
 		"CrossPromoManager|SessionManager||||||CrossPromoManager",
-		"RateUsDialog|SessionManager||||||RateUsDialog|m_rate_us_dialog_title=Rate Coin Dozer Seasons;m_rate_us_dialog_question=Enjoying the game? Please rate it.",
+		"RateUsDialog|SessionManager||||||RateUsDialog|m_rate_us_dialog_title=Rate this game;m_rate_us_dialog_question=Enjoying the game? Please rate it.",
 		"GameSelectionScene||||||| GameSelectionSceneBehavior",
 		"PersistentGameSelected||||||0|PersistentGameSelected",
 		"Main Camera||0 4 14|29.7 180 0||MainCamera||Camera GameSelectionCameraBehavior|gameSceneModels=ChristmasModel EasterModel ValentinesModel",
