@@ -115,6 +115,22 @@ public class MachineTests
 		Assert.Equal(CollectionBonus.get_coin_regen_limit("Christmas"), GameState.player_coins);
 	}
 
+	// Away for two hours by the saved logoff time; the pause itself lasts as long as the device stays away.
+	[Theory]
+	[InlineData(4500, true)]
+	[InlineData(0, false)]
+	public void Offline_coins_come_on_resume_only_after_a_pause_of_more_than_4_seconds(int away_ms, bool awarded)
+	{
+		open("Christmas", "Christmas_total_coins", 20);
+		EngineHost.Pause(true);
+		TimeUtility.save_date_with_key("Christmas_logoff_time", DateTime.Now.AddHours(-2));
+		System.Threading.Thread.Sleep(away_ms);
+		EngineHost.Pause(false);
+		EngineHost.Run(2);
+		Assert.Equal(awarded ? 33 : 20, GameState.player_coins);
+		Assert.Equal(awarded ? ScreenManager.ScreenType.WELCOME : ScreenManager.ScreenType.MACHINE, ScreenManager.screen);
+	}
+
 	[Fact]
 	public void Selling_a_prize_from_its_collection_gives_its_value()
 	{

@@ -11,14 +11,17 @@ namespace UnityEngine
 		public static bool QuitRequested;
 		static Queue<Touch[]> touchQueue = new Queue<Touch[]>();
 		static HashSet<KeyCode> keysNext = new HashSet<KeyCode>();
-		static bool inFrame;
+		static bool inFrame, paused;
+		static DateTime pausedAt;
 		static string pendingLevel;
 
 		public static void QueueTouches(params Touch[] touches) { touchQueue.Enqueue(touches); }
 		public static void PressKey(KeyCode key) { keysNext.Add(key); }
 
+		// A paused game runs no frame, and what was touched or pressed meanwhile never reaches it.
 		public static void Frame(float seconds = 1f / 30)
 		{
+			if (paused) { touchQueue.Clear(); keysNext.Clear(); return; }
 			inFrame = true;
 			Time.frameCount++;
 			Input.touches = touchQueue.Count > 0 ? touchQueue.Dequeue() : new Touch[0];
@@ -50,7 +53,7 @@ namespace UnityEngine
 		public static void Run(float seconds)
 		{
 			double game = Time.clock + seconds - 1e-4, real = Time.realClock + seconds - 1e-4;
-			while (Time.clock < game && (Time.timeScale > 0 || Time.realClock < real)) Frame();
+			while (!paused && Time.clock < game && (Time.timeScale > 0 || Time.realClock < real)) Frame();
 		}
 
 		static void StartNew()
@@ -77,7 +80,16 @@ namespace UnityEngine
 			if (SceneBuilder != null) SceneBuilder(name);
 		}
 
-		public static void Pause(bool paused) { SendToAll("OnApplicationPause", paused); }
+		// As on the device: no frames while away, and the real time since startup takes in the computer's clock's time away.
+		public static void Pause(bool pause)
+		{
+			if (pause == paused) return;
+			if (pause) SendToAll("OnApplicationPause", true);
+			else Time.realClock += (DateTime.Now - pausedAt).TotalSeconds;
+			paused = pause;
+			pausedAt = DateTime.Now;
+			if (!pause) SendToAll("OnApplicationPause", false);
+		}
 
 		public static void Quit()
 		{
@@ -100,7 +112,7 @@ namespace UnityEngine
 			Input.touches = new Touch[0];
 			Input.keys = new HashSet<KeyCode>();
 			pendingLevel = null;
-			inFrame = false;
+			inFrame = paused = false;
 			Application.loadedLevelName = "";
 			InternetReachable = true;
 			QuitRequested = false;
