@@ -38,6 +38,7 @@ public static class Scenes
 		"CrossPromoManager|SessionManager||||||CrossPromoManager",
 		"RateUsDialog|SessionManager||||||RateUsDialog|m_rate_us_dialog_title=Rate this game;m_rate_us_dialog_question=Enjoying the game? Please rate it.",
 		"GameSelectionScene||||||| GameSelectionSceneBehavior",
+		"Sound|||||||Sound",
 		"PersistentGameSelected||||||0|PersistentGameSelected",
 		"Main Camera||0 4 14|29.7 180 0||MainCamera||Camera GameSelectionCameraBehavior|gameSceneModels=ChristmasModel EasterModel ValentinesModel",
 		"ExitPrompt||||||0|ExitPrompt",
@@ -108,8 +109,8 @@ public static class Scenes
 			// The screens sit side by side; ScreenManager moves the camera along x to the one it shows.
 			"Screen_Machine||0 3.5 -4.5|35 0 0",
 			"GameState|Screen_Machine|0 0.6 1.5|||||GameState|game_type_passed_in=" + type + ";PREFAB_GOLD_COIN=Coin_Gold;PREFAB_GOLD_COIN_W_BOX=Coin_Gold_Box;"
-				+ "OBJ_FLOOR_BUTTON=floor_Button;OBJ_PLOW=Plow;COIN_DROP_LOCATION_OBJECTS=floor_Button Plow;A_COIN_DOT_RENDERERS=#6;TRANS_HOLE_FILLERS;"
-				+ "S_TUTORIAL_POPUP=Pan_Player;OBJ_NO_COINS_ARROWS_PARENT",
+				+ "OBJ_FLOOR_BUTTON=floor_Button;OBJ_PLOW=Plow;COIN_DROP_LOCATION_OBJECTS=floor_Button Plow;A_COIN_DOT_RENDERERS=" + Members("Coin_Dot", "", 6) + ";TRANS_HOLE_FILLERS;"
+				+ "S_TUTORIAL_POPUP=Pan_Player;OBJ_NO_COINS_ARROWS_PARENT;OBJ_T_TAP_HERE",
 			"Progression|Screen_Machine|0 0.78 1.5|||||Progression|S_PROMPT_LEVELING;TRANS_LEVEL_UP;TRANS_PLUS_1_REGEN",
 			"Text_Coins|Screen_Machine|-0.4 0.78 1.5|||||txt",
 			"TEXT_COIN_INCOME_POPUP|Screen_Machine|-0.4 0.68 1.5|||||txt",
@@ -120,6 +121,7 @@ public static class Scenes
 			"OBJ_B_FREE_COINS|Screen_Machine|0 -0.78 1.5||0.1 0.06 0.02|||btn",
 			"OBJ_B_PRIZES|Screen_Machine|0.45 -0.78 1.5||0.1 0.06 0.02|||btn",
 			"OBJ_NO_COINS_ARROWS_PARENT|Screen_Machine|0 -0.65 1.5||||0R|art",
+			"OBJ_T_TAP_HERE|Screen_Machine|0 0.3 1.5||||R|art",
 			// The tray's messages rest out of sight at y -50 and float up from -0.3 when they show.
 			"Messages|Screen_Machine|0 0 1.5",
 			"S_PROMPT_TRY_TAPPING|Screen_Machine|0 0.2 1.5||||0R|ArrowPrompt",
@@ -181,6 +183,9 @@ public static class Scenes
 			"PRIZE_COLLECTION_BACK_BUTTON|Screen_Collections|-0.45 -0.8 1.5||0.1 0.06 0.02|||btn",
 		};
 		rows.AddRange(Messages.Select(message => message + "|Messages|0 -50 0||||R|art"));
+		// The six drop dots in a row under the coin total.
+		for (int dot = 0; dot < 6; dot++)
+			rows.Add("Coin_Dot" + dot + "|Screen_Machine|" + (-0.25f + dot * 0.1f).ToString(CultureInfo.InvariantCulture) + " 0.7 1.5||||R|art");
 		for (int coin = 0; coin < CoinNames.Length; coin++)
 			rows.Add("Coin_" + CoinNames[coin] + "||||0.3 0.3 0.05||0|body Coin|COLLIDER=.;m_coin_type=" + coin);
 		for (int set = 0; set < collections.Length; set++)
@@ -207,7 +212,7 @@ public static class Scenes
 	};
 
 	static string Id(string collection) { return collection.Replace(" ", ""); }
-	static string Members(string id, string kind) { return string.Join(" ", Enumerable.Range(0, 4).Select(m => id + kind + m)); }
+	static string Members(string id, string kind, int count = 4) { return string.Join(" ", Enumerable.Range(0, count).Select(m => id + kind + m)); }
 
 	static string[] Table(string scene)
 	{

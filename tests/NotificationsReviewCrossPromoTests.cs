@@ -71,12 +71,9 @@ public class NotificationsReviewCrossPromoTests
 	{
 		PlayerPrefs.SetString("last_game_played", "Christmas");
 		PlayerPrefs.SetInt("Christmas_total_coins", 100);
-		GameObject cross_promo = new GameObject("CrossPromo");
-		cross_promo.AddComponent<CrossPromo>();
-		cross_promo.AddComponent<CrossPromoEventListener>();
-		cross_promo.AddComponent<CrossPromoManager>();
-		new GameObject("GameSelection").AddComponent<GameSelectionSceneBehavior>();
-		EngineHost.Frame();
+		EngineHost.SceneBuilder = Scenes.Build;
+		Application.LoadLevel("GameSelection");
+		EngineHost.Run(0.5f);
 
 		GameObject manager = GameObject.Find("CrossPromoManager");
 		// The first total seen on this device counts as already received.
@@ -84,6 +81,7 @@ public class NotificationsReviewCrossPromoTests
 		Assert.Equal(100, PlayerPrefs.GetInt("Christmas_total_coins"));
 		manager.SendMessage("crossPromoPointsDidLoad", "80");
 		Assert.Equal(130, PlayerPrefs.GetInt("Christmas_total_coins"));
+		Assert.Equal("+30 coins\nreceived!", Scenes.Built["Text_Bought_Coins_Message"].GetComponent<TextMesh>().text);
 		manager.SendMessage("crossPromoPointsDidLoad", "80");
 		Assert.Equal(130, PlayerPrefs.GetInt("Christmas_total_coins"));
 	}
