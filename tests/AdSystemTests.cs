@@ -9,6 +9,7 @@ public class AdSystemTests
 	// The ad system with the profile the game asks for on this platform.
 	void start_ad_system()
 	{
+		System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", System.IO.Path.GetTempFileName());
 		EngineHost.Reset();
 		// The no-ads flag is a static that a purchase test may have left on.
 		AdSystemForSeasons.set_ads_disabled(false);

@@ -20,6 +20,31 @@ public class MachineTests
 			GameState.ingameui_script.set_camera_to_machine();
 	}
 
+	// The machine, loaded over the selection scene, whose kept session objects save the board at a quit.
+	static void play(string scene)
+	{
+		Application.LoadLevel(scene);
+		EngineHost.Run(0.5f);
+	}
+
+	// Quits, and starts again with what the quit saved.
+	static void restart(string scene)
+	{
+		EngineHost.Quit();
+		EngineHost.Reset();
+		Application.LoadLevel("GameSelection");
+		EngineHost.Frame();
+		play(scene);
+	}
+
+	static int specials_of_type(int type)
+	{
+		int count = 0;
+		foreach (GameObject coin in GameState.spawner_script.m_special_coins_in_game)
+			if (coin && coin.GetComponent<Coin>().m_coin_type == type) count++;
+		return count;
+	}
+
 	static int prizes_in_play { get { return GameState.collections_manager_script.a_obj_trinkets_in_play_area.length; } }
 
 	[Fact]
@@ -129,6 +154,35 @@ public class MachineTests
 		EngineHost.Run(2);
 		Assert.Equal(awarded ? 33 : 20, GameState.player_coins);
 		Assert.Equal(awarded ? ScreenManager.ScreenType.WELCOME : ScreenManager.ScreenType.MACHINE, ScreenManager.screen);
+	}
+
+	[Fact]
+	public void A_giant_coin_lands_on_the_board_with_its_sound_and_stays_there_across_starts()
+	{
+		open("GameSelection");
+		play("Christmas");
+		var output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		GameState.spawner_script.StartCoroutine(GameState.spawner_script.Spawn_Giant_Coin());
+		EngineHost.Run(3);
+		Console.SetOut(console);
+		Assert.Contains("Sound: SFX_GIANT_COIN_LANDING", output.ToString());
+		restart("Christmas");
+		restart("Christmas");
+		Assert.Equal(1, specials_of_type(GameState.spawner_script.COIN_PREFAB_INDEX_GIANT));
+	}
+
+	[Fact]
+	public void Special_coins_saved_on_the_board_come_back_on_it_start_after_start()
+	{
+		open("GameSelection");
+		play("Christmas");
+		int specials = GameState.spawner_script.m_special_coins_in_game.length;
+		Assert.True(specials > 0);
+		for (int start = 0; start < 15; start++)
+			restart("Christmas");
+		Assert.Equal(specials, GameState.spawner_script.m_special_coins_in_game.length);
 	}
 
 	[Fact]

@@ -6,6 +6,20 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public PhysicMaterial material = new PhysicMaterial();
+		public bool isTrigger;
+
+		// The box's bounds in the world.
+		internal void Box(out Vector3 min, out Vector3 max)
+		{
+			min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+			max = min * -1;
+			for (int corner = 0; corner < 8; corner++)
+			{
+				Vector3 p = transform.position + transform.rotation * Vector3.Scale(new Vector3((corner & 1) - 0.5f, (corner >> 1 & 1) - 0.5f, (corner >> 2 & 1) - 0.5f), transform.lossyScale);
+				min = N.Vector3.Min(min, p);
+				max = N.Vector3.Max(max, p);
+			}
+		}
 
 		// Where the ray enters the box, in world units along it; none when it starts inside or misses.
 		internal bool Enter(Ray ray, out float t)

@@ -34,6 +34,7 @@ namespace UnityEngine
 				Time.fixedClock += Time.fixedDeltaTime;
 				Time.inFixedStep = true;
 				Broadcast("FixedUpdate");
+				Physics.Step(Time.fixedDeltaTime);
 				Coroutine.Resume(Coroutine.Phase.Fixed);
 				Time.inFixedStep = false;
 			}

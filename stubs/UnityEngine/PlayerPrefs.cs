@@ -72,7 +72,7 @@ namespace UnityEngine
 			File.WriteAllLines(FilePath, lines);
 		}
 
-		// For EngineHost.Reset: empty in memory; the file stays as it is.
-		internal static void Clear() { prefs = new Dictionary<string, object>(); }
+		// For EngineHost.Reset: a new start reads the file again.
+		internal static void Clear() { prefs = null; }
 	}
 }

@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: Rigidbody, which keeps its values; nothing falls or slides by itself.
+// Stands in for the Unity engine: Rigidbody, which keeps its values; the physics step (Physics.Step) lets it fall
+// straight down unless it is kinematic, and nothing slides or tips.
 namespace UnityEngine
 {
 	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
@@ -10,6 +11,9 @@ namespace UnityEngine
 		public float mass = 1;
 		public bool useConeFriction;
 		public RigidbodyInterpolation interpolation;
+		public bool isKinematic;
+		// What the body rests on since it last landed.
+		internal Collider ground;
 
 		public void MovePosition(Vector3 position) { transform.position = position; }
 		// A force over one physics step.
