@@ -142,7 +142,7 @@ public static class Program
 			if (text.text != "" && (text.GetComponent<PopupMessage>() || OnScreen(text.transform.position)))
 				now["text " + text.name] = text.name + ": \"" + text.text.Replace("\n", "\\n") + "\"";
 		foreach (GameObject shows in Scenes.Reported)
-			if (shows && shows.activeInHierarchy && (!shows.GetComponent<Renderer>() || shows.GetComponent<Renderer>().enabled) && OnScreen(shows.transform.position)
+			if (shows && shows.activeInHierarchy && (!shows.renderer || shows.renderer.enabled) && OnScreen(shows.transform.position)
 				&& !now.ContainsKey("text " + shows.name)) now["+" + shows.name] = "+" + shows.name;
 		if (all && GameState.game_script) now["board"] = Board();
 		foreach (var line in now)
