@@ -74,18 +74,37 @@ public static class Program
 		}
 	}
 
-	// A touch that begins and ends on the object's point of the screen.
+	// A touch that begins and ends where the object shows.
 	public static void Tap(string name)
 	{
 		GameObject target = GameObject.Find(name);
-		Vector3 point = target ? Camera.main.WorldToScreenPoint(target.transform.position) : Vector3.zero;
 		if (!target || !OnScreen(target.transform.position))
 		{
 			Console.WriteLine("(" + name + " is not on screen)");
 			return;
 		}
+		Vector3 point = Showing(target);
 		Touch(TouchPhase.Began, point.x, point.y);
 		Touch(TouchPhase.Ended, point.x, point.y);
+	}
+
+	// Of the points of the screen 4 apart within the corners of the object's box as the camera sees them, the one nearest its
+	// centre at which the camera's ray meets the object before anything else; its centre where nothing of it shows.
+	static Vector3 Showing(GameObject target)
+	{
+		Camera camera = Camera.main;
+		Vector3 centre = camera.WorldToScreenPoint(target.transform.position);
+		if (!target.GetComponent<Collider>()) return centre;
+		var corners = Enumerable.Range(0, 8).Select(c => camera.WorldToScreenPoint(target.transform.TransformPoint(new Vector3((c & 1) - 0.5f, (c >> 1 & 1) - 0.5f, (c >> 2 & 1) - 0.5f)))).ToList();
+		var points = from x in Steps(corners.Min(c => c.x), corners.Max(c => c.x), Screen.width) from y in Steps(corners.Min(c => c.y), corners.Max(c => c.y), Screen.height)
+			orderby (x - centre.x) * (x - centre.x) + (y - centre.y) * (y - centre.y) select new Vector3(x, y, 0);
+		return new[] { centre }.Concat(points).FirstOrDefault(p => Physics.Raycast(camera.ScreenPointToRay(p), out RaycastHit hit, 100) && hit.collider.gameObject == target, centre);
+	}
+
+	static IEnumerable<float> Steps(float from, float to, int size)
+	{
+		int first = (int)Math.Ceiling(Math.Max(from, 0) / 4), last = (int)(Math.Min(to, size) / 4);
+		return Enumerable.Range(first, Math.Max(0, last - first + 1)).Select(i => i * 4f);
 	}
 
 	static void Touch(TouchPhase phase, float x, float y)

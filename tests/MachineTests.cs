@@ -51,6 +51,9 @@ public class MachineTests
 	public void A_drop_costs_a_coin_and_the_seventh_within_the_window_is_refused()
 	{
 		open("Christmas");
+		// With the plow at its front, it covers the middle of the drop zone, and the coins dropped on it stay there.
+		while (GameState.plow_script.transform.position.z > GameState.plow_script.MAX_FOWARD)
+			EngineHost.Frame();
 		int coins = GameState.player_coins, on_board = GameState.spawner_script.Get_Total_Coins();
 		for (int i = 0; i < 7; i++)
 			Program.Tap("floor_Button");
