@@ -88,6 +88,22 @@ public class LibraryAndMigrationTests
 	}
 
 	[Fact]
+	public void Two_digit_amounts_under_one_keep_their_digits_after_the_point()
+	{
+		Assert.Equal(".45", sTools.Truncate_Number_Two_Digits(0.45f));
+		Assert.Equal("3.45", sTools.Truncate_Number_Two_Digits(3.456f));
+	}
+
+	[Fact]
+	public void A_position_lerp_ends_on_its_end_point()
+	{
+		GameObject go = new GameObject("mover");
+		CoroutineManager.Instance.start_coroutine(go, "move", GameHelper.lerp_position_coroutine(go.transform, Vector3.zero, new Vector3(0, 0, 1), 0.5f));
+		EngineHost.Run(1);
+		Assert.Equal(new Vector3(0, 0, 1), go.transform.localPosition);
+	}
+
+	[Fact]
 	public void Singleton_hands_out_the_instance_of_its_scene()
 	{
 		NotificationsManager manager = new GameObject("notifications").AddComponent<NotificationsManager>();

@@ -64,6 +64,22 @@ public class MachineTests
 		Assert.Equal(coins - 7, GameState.player_coins);
 	}
 
+	// A press on the menu's sound button whose finger lifts where nothing is toggles the sound once.
+	[Fact]
+	public void A_menu_button_acts_once_for_a_press_that_ends_off_it()
+	{
+		open("Christmas");
+		Program.Tap("BUTTON_MENU");
+		int sound = GameState.sound_is_on;
+		Vector3 on = Camera.main.WorldToScreenPoint(Scenes.Built["OBJ_B_BUTTON_SOUND_ON_OFF"].transform.position);
+		Assert.False(Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(1, 1, 0)), out RaycastHit hit, 100));
+		EngineHost.QueueTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(on.x, on.y) });
+		EngineHost.Frame();
+		EngineHost.QueueTouches(new Touch { phase = TouchPhase.Ended, position = new Vector2(1, 1) });
+		EngineHost.Frame();
+		Assert.Equal(1 - sound, GameState.sound_is_on);
+	}
+
 	[Fact]
 	public void A_coin_in_the_tray_gives_a_coin_and_its_XP()
 	{
@@ -128,6 +144,24 @@ public class MachineTests
 		open("Valentines");
 		Assert.Equal(new[] { "specials", "giant", "shower", "walls", "silver", "limit" },
 			new[] { level_up(), level_up(), level_up(), level_up(), level_up(), level_up() });
+	}
+
+	// Under the new bonus values, the limit of a machine not being played comes from that machine's own tier.
+	[Fact]
+	public void Another_machines_regen_limit_rises_with_its_own_tier()
+	{
+		open("Valentines");
+		ABVariables.m_using_new_collection_bonus_values = true;
+		try
+		{
+			int at_first_tier = CollectionBonus.get_coin_regen_limit("Christmas");
+			PlayerPrefs.SetInt("stars_cbonus", 3);
+			Assert.Equal(at_first_tier + 3, CollectionBonus.get_coin_regen_limit("Christmas"));
+		}
+		finally
+		{
+			ABVariables.m_using_new_collection_bonus_values = false;
+		}
 	}
 
 	[Fact]
@@ -199,6 +233,21 @@ public class MachineTests
 		Assert.Equal(1, PlayerPrefs.GetInt("Christmas_collectable00"));
 		Assert.Equal("x1", Scenes.Built["Stars0"].GetComponent<TextMesh>().text);
 		Assert.Equal(coins + GameState.collections_manager_script.COLLECTIONS_ARRAY[0].TRINKET_VALUE, GameState.player_coins);
+	}
+
+	[Fact]
+	public void The_selection_screens_coin_field_holds_coins_of_every_prefab()
+	{
+		open("GameSelection");
+		Assert.NotNull(GameObject.Find("CoinPrefabs0(Clone)"));
+		Assert.NotNull(GameObject.Find("CoinPrefabs1(Clone)"));
+	}
+
+	[Fact]
+	public void Loading_with_no_machine_chosen_goes_to_the_selection_screen()
+	{
+		open("Loading");
+		Assert.Equal("GameSelection", Application.loadedLevelName);
 	}
 
 	[Theory]

@@ -75,6 +75,9 @@ public class NotificationsReviewCrossPromoTests
 		Application.LoadLevel("GameSelection");
 		EngineHost.Run(0.5f);
 
+		// The listener's object is turned off and on again before the points come.
+		Scenes.Built["CrossPromo"].SetActive(false);
+		Scenes.Built["CrossPromo"].SetActive(true);
 		GameObject manager = GameObject.Find("CrossPromoManager");
 		// The first total seen on this device counts as already received.
 		manager.SendMessage("crossPromoPointsDidLoad", "50");

@@ -45,6 +45,24 @@ public class PurchaseTests
 		Assert.False(shop.was_purchase_made());
 	}
 
+	// The shop's scene loads again while the purchases' manager lives on: the old shop hears nothing more.
+	[Fact]
+	public void A_shop_that_is_gone_hears_no_more_purchase_answers()
+	{
+		UnityEngine.Object.Destroy(make_shop().gameObject);
+		EngineHost.Frame();
+		InAppPurchasing shop = new GameObject("InAppPurchasing").AddComponent<InAppPurchasing>();
+		EngineHost.Frame();
+		var output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		shop.purchase_item("50_coins");
+		EngineHost.Run(1f);
+		Console.SetOut(console);
+		Assert.Equal("Purchase Cancelled", popup_text());
+		Assert.DoesNotContain("Error", output.ToString());
+	}
+
 	[Fact]
 	public void A_paid_coin_pack_adds_its_coins_to_the_machine_last_played()
 	{

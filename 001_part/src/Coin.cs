@@ -29,12 +29,8 @@ public class Coin
         COLLIDER.material.dynamicFriction = dynamic_friction;
     }
 
-    /// <summary>
-    /// Drag is saved as an int, so a fractional drag such as 0.5 comes back as 0 after the
-    /// one-second boost.
-    /// </summary>
     public virtual IEnumerator Temporary_Drag_Increase () {
-        int original_drag = (int)rigidbody.drag;
+        float original_drag = rigidbody.drag;
         rigidbody.drag = 15;
         yield return new WaitForSeconds(1);
         // The rigidbody may be destroyed during the wait.
@@ -98,8 +94,8 @@ public class Coin
         EMITTER_FX.emit = true;
         EMITTER_FX.useWorldSpace = true;
 
-        int previous_minEmissions = (int)EMITTER_FX.minEmission;
-        int previous_maxEmissions = (int)EMITTER_FX.maxEmission;
+        float previous_minEmissions = EMITTER_FX.minEmission;
+        float previous_maxEmissions = EMITTER_FX.maxEmission;
         EMITTER_FX.minEmission = 30;
         EMITTER_FX.maxEmission = 30;
         yield return new WaitForSeconds(1);

@@ -354,7 +354,7 @@ public class CollectionBonus : MonoBehaviour
 			// For the machine being played, the progression increase comes from the live value;
 			// for any other machine it is worked out for that machine.
 			if(machine != GameState.game_type)	
-				return new_bonus_coin_regen_limit [regen_limit_bonus_index] + temp_base_regen + Progression.determine_limit_increase (machine);
+				return new_bonus_coin_regen_limit [get_coin_regeneration_limit_index (machine)] + temp_base_regen + Progression.determine_limit_increase (machine);
 			else
 				return new_bonus_coin_regen_limit [regen_limit_bonus_index] + temp_base_regen + Progression.extra_limit_increase;
 		}

@@ -670,17 +670,14 @@ public class CollectionsManager : MonoBehaviour{
 			Vector2 v_trinket = new Vector2();
 			v_trinket.x = sTools.Get_Pref(GameState.game_type + "_s_trink_set"+j, 0);
 			v_trinket.y = sTools.Get_Pref(GameState.game_type + "_s_trink_member"+j, 0);
-			// The index pair is pushed before the bounds checks. A bad set or member value leaves
-			// this pair with no matching object and returns, so no later saved prize is loaded.
-			// Save_Trinkets_In_Game then stops at the shorter object list.
-			a_indices_trinkets_in_play_area.Push(v_trinket);
-
-			// now index check
+			// now index check: a bad set or member value returns, so no later saved prize is loaded.
 			if(v_trinket.x+1 > COLLECTIONS_ARRAY.Length)return;
 			if(v_trinket.x < 0)return;
 			
 			if(v_trinket.y+1 > COLLECTIONS_ARRAY[(int)v_trinket.x].A_TRINKET_PREFABS.Length)return;
 			if(v_trinket.y < 0)return;
+
+			a_indices_trinkets_in_play_area.Push(v_trinket);
 
 			GameObject trinket_prefab = COLLECTIONS_ARRAY[(int)v_trinket.x].A_TRINKET_PREFABS[(int)v_trinket.y];
 			GameObject new_trinket = (GameObject)Instantiate(trinket_prefab, TRANS_TRINKET_SPAWN.position, TRANS_TRINKET_SPAWN.rotation);

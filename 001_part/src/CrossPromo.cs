@@ -95,10 +95,9 @@ public class CrossPromo : MonoBehaviour
 			sTools.Set_Pref(last_game_played_hack_for_delay + "_total_coins", prev_coins + new_coins_to_add);
 			
 			// if the last_game_played is the current machien, update the coin amount on scene
-			GameState.player_coins += new_coins_to_add;
-				
 			if( last_game_played_hack_for_delay == sTools.Get_Pref("last_game_played", "unknown") )
 			{
+				GameState.player_coins += new_coins_to_add;
 				GameObject queried_go = GameObject.Find("Text_Coins");
 				if( queried_go )
 				{

@@ -33,9 +33,7 @@ public class GameSelectionCoinsFieldBehavior : MonoBehaviour
 		{
 			for (int z = 0; z < z_Max; z++)
 			{
-				// The integer Range excludes its upper bound, so the last prefab in CoinPrefabs is
-				// never picked. A single prefab gives Range(0,0), which returns 0.
-				var randomIndex = UnityEngine.Random.Range(0, CoinPrefabs.Length - 1) ;
+				var randomIndex = UnityEngine.Random.Range(0, CoinPrefabs.Length) ;
 				coin = (GameObject)Instantiate(CoinPrefabs[randomIndex], new Vector3((x - x_Max / 2),-3, (z - z_Max / 2)), Quaternion.identity);
 				coin.transform.localScale = new Vector3(6f, 6f, 6f);
 				// The position is set in world space before parenting, so each coin keeps its

@@ -28,7 +28,7 @@ public class GameSelectionGameModelRotatorBehavior : MonoBehaviour
 	/// Snap tolerance and tap threshold in degrees, taken from screen width: on a 1024 px wide
 	/// screen this is 16, so a snap window is 32 degrees wide.
 	/// </summary>
-	private float MIN_X_TO_MOVE = Screen.width * 0.015625f;
+	private float MIN_X_TO_MOVE;
 	
 	[System.NonSerialized]
 	public float EASTER_ICON_POS_Y 		= 30; 
@@ -47,7 +47,7 @@ public class GameSelectionGameModelRotatorBehavior : MonoBehaviour
 
 	public void Awake() 
 	{
-		
+		MIN_X_TO_MOVE = Screen.width * 0.015625f;
 	}
 	
 	// Use this for initialization

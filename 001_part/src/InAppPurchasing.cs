@@ -53,6 +53,12 @@ public class InAppPurchasing : MonoBehaviour
 		if (!PlayerPrefs.HasKey("Christmas_total_coins"))
 			set_initial_cooldown_state();
 	}
+
+	public void OnDestroy()
+	{
+		IAPManager.Instance.on_purchase_successful_event -= purchase_complete;
+		IAPManager.Instance.on_purchase_failed_event -= purchase_failed;
+	}
 	
 	private void set_initial_cooldown_state()
 	{

@@ -162,8 +162,8 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 				}
 				if ((coins_awarded > 0))
 				{
-					// Shows the uncapped award, even when fewer coins were actually added or none
-					// were.
+					// Once the top-up has reached the limit, the welcome screen shows the limit
+					// message instead of the award.
 					GameState.welcome_screen_script.Show_Welcome_Screen(coins_awarded);
 				}
 			}
@@ -204,6 +204,10 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 					m_down_button = (GameObject)InputTools.hit_object;
 					Button_Down((GameObject)InputTools.hit_object);
 				}
+				else
+				{
+					m_down_button = null;
+				}
 			}
 			else
 			{
@@ -221,6 +225,10 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 						{
 							Button_Cancel((GameObject)m_down_button);
 						}
+					}
+					else
+					{
+						Button_Cancel((GameObject)m_down_button);
 					}
 				}
 				else

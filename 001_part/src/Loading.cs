@@ -30,9 +30,9 @@ public class Loading : MonoBehaviour
 		 */
 		
 		GameObject game_selected_go = GameObject.Find("PersistentGameSelected(Clone)");
-		PersistentGameSelected observer = game_selected_go.GetComponent("PersistentGameSelected") as PersistentGameSelected;
+		PersistentGameSelected observer = game_selected_go ? game_selected_go.GetComponent("PersistentGameSelected") as PersistentGameSelected : null;
 		
-		if ((! observer) || (! observer)) 
+		if ((! game_selected_go) || (! observer)) 
 		{	
 			Debug.Log("Could not find GameSelected");
 		} 
@@ -40,7 +40,7 @@ public class Loading : MonoBehaviour
 		// Let listeners react before the scene is replaced; the collection afterwards frees what
 		// the old scene left.
 		SceneUnloadNotifier.on_scene_unload();
-		Application.LoadLevel(observer.game_selected);
+		Application.LoadLevel(observer ? observer.game_selected : "GameSelection");
 		GC.Collect();
 	}
 }

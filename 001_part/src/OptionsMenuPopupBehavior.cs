@@ -214,8 +214,8 @@ public class OptionsMenuPopupBehavior : MonoBehaviour
 		{
 			touch = Input.GetTouch(0);
 		}
-		// The button state only changes when the raycast hits something. A touch in any phase
-		// other than began clears it.
+		// Only a touch that begins on an object sets the button state; any other touch clears it.
+		this.m_button_state = 0;
 		if (InputTools.Raycast_Hit_Something(touch))
 		{
 			if (InputTools.Phase_is_Began(touch))

@@ -339,7 +339,7 @@ public class Pan_Player : MonoBehaviour
 
     /// <summary>
     /// The text shrinks as the number of digits grows: 3 digits gives 0.8x and 4 or more digits
-    /// gives 0.65x the original scale. Totals under 100 leave the current scale unchanged.
+    /// gives 0.65x the original scale. Totals under 100 get the original scale.
     /// </summary>
     public virtual void Display_Total_Coins()
     {
@@ -356,6 +356,7 @@ public class Pan_Player : MonoBehaviour
             this.TEXT_TOTAL_COINS.transform.localScale = new Vector3(value, value, value);
             return;
         }
+        this.TEXT_TOTAL_COINS.transform.localScale = new Vector3(this.m_coin_text_default_size, this.m_coin_text_default_size, this.m_coin_text_default_size);
     }
 
     public virtual void Coin_Drop_Bonus(int coin_type)

@@ -180,8 +180,8 @@ public class Progression : MonoBehaviour
         int current_level;
         int current_xp = PlayerPrefs.GetInt(game_type + "_" + CURRENT_XP_PLAYER_PREF_KEY, 1);
 
-        int x = 0;
-        int y = (int)starting_level_req;
+        float x = 0;
+        float y = starting_level_req;
         // The early levels have fixed gaps. Thresholds are 50, 110 and 170, so 49 XP gives level 1
         // and 50 XP gives level 2.
         for (int i = 1; i <= highest_early_level; i++)
@@ -191,11 +191,11 @@ public class Progression : MonoBehaviour
                 return i;
             }
             x = y;
-            y = (int)(y + level_req_early_addition);
+            y = y + level_req_early_addition;
         }
-        // After the early levels each threshold is y * 1.025 + 110, cut to an int. From 230 the
-        // next is 345. So 200 XP gives level 4.
-        for (current_level = highest_early_level +1 ; current_xp > y; y = (int)(y * level_req_increase_multiplier + level_req_increase_coefficient), current_level++)
+        // After the early levels each threshold is y * 1.025 + 110, as in play. From 230 the
+        // next is 345.75. So 200 XP gives level 4 and 230 XP level 5.
+        for (current_level = highest_early_level +1 ; current_xp >= y; y = y * level_req_increase_multiplier + level_req_increase_coefficient, current_level++)
         {
             x = y;
         }
@@ -294,9 +294,8 @@ public class Progression : MonoBehaviour
             }
         }
 
-        // The level rises only while XP is strictly above the requirement. XP equal to the
-        // requirement stays at the current level here.
-        while (experience > level_req)
+        // XP equal to the requirement has reached the next level, as in Add_XP.
+        while (experience >= level_req)
         {
             m_previous_level_req = level_req;
             level_req = level_req * level_req_increase_multiplier + level_req_increase_coefficient;

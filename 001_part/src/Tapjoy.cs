@@ -18,6 +18,12 @@ public class Tapjoy : MonoBehaviour
 		FreeCoins.SupressInputOfferWal += supress_input;
 	}
 
+	public virtual void OnDestroy ()
+	{
+		FreeCoins.VideoRewardEvent -= award_tapjoy_coins;
+		FreeCoins.SupressInputOfferWal -= supress_input;
+	}
+
 	public virtual void award_tapjoy_coins (int points)
 	{
 		// Zero or negative rewards are ignored, so nothing is credited and no sound plays.

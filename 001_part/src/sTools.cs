@@ -120,7 +120,7 @@ public class sTools : MonoBehaviour
 				if (num < 10) {
 					result = ".0" + text;
 				} else {
-					result = text.Substring (0, text.Length - 1) + "." + text.Substring (text.Length - 1);
+					result = "." + text;
 				}
 			} else {
 				result = text.Substring (0, text.Length - 2) + "." + text.Substring (text.Length - 2);

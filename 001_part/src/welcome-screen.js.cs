@@ -144,6 +144,10 @@ public class WelcomeScreen : MonoBehaviour
 					m_down_button = InputTools.hit_object;
 					Button_Down(InputTools.hit_object);
 				}
+				else
+				{
+					m_down_button = null;
+				}
 			}
 			else
 			{
@@ -160,10 +164,15 @@ public class WelcomeScreen : MonoBehaviour
 						}
 						else
 						{
-							// If the finger lifts over a different object, the original button
-							// resets to its up color and nothing is clicked.
+							// If the finger lifts over a different object, both buttons reset
+							// to their up color and nothing is clicked.
 							Button_Cancel(m_down_button);
+							Button_Cancel(InputTools.hit_object);
 						}
+					}
+					else
+					{
+						Button_Cancel(m_down_button);
 					}
 				}
 				else

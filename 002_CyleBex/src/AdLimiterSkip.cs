@@ -26,9 +26,15 @@ public class AdLimiterSkip : AdLimiter
 			m_interval = Convert.ToInt32((double)param_in["Interval"]);
 		}
 
+		/// <summary>
+		/// Each request held back moves the counter on, so the one that reaches the interval passes.
+		/// </summary>
 		public override bool should_show()
 		{
-			return(m_curr_time >= m_interval);
+			if (m_curr_time >= m_interval)
+				return true;
+			++m_curr_time;
+			return false;
 		}
 
 		public override bool should_ignore_global()
@@ -37,8 +43,8 @@ public class AdLimiterSkip : AdLimiter
 		}
 
 		/// <summary>
-		/// Example with Interval 3: the counter goes 1, 2, 3 and wraps to 1, so only shows at count
-		/// 3 pass, one in three. The counter only moves when an ad is shown.
+		/// Example with Interval 3: held-back requests take the counter 1, 2, 3 and the ad shown at 3
+		/// wraps it to 1, so one request in three passes.
 		/// </summary>
 		public override void shown()
 		{

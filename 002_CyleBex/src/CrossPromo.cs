@@ -134,7 +134,7 @@ public class CrossPromoBinding
 
 public class CrossPromoEventListener : MonoBehaviour
 {
-	void Start()
+	void OnEnable()
 	{
 		CrossPromoManager.crossPromoPointsLoaded += crossPromoPointsLoaded;
 		CrossPromoManager.featuredAppSucceeded += featuredAppSucceeded;

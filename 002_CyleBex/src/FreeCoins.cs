@@ -43,6 +43,13 @@ public class FreeCoins : MonoBehaviour
 		AdColonyAdapter.OnVideoCompletedEvent += video_ad_reward_listener;
 	}
 
+	void OnDestroy()
+	{
+		TapjoyAdapter.OnTapjoyPointsAwardedEvent -= tapjoy_offer_wall_reward_listener;
+		AdSystem.OnRewardGrantedEvent -= video_ad_reward_listener;
+		AdColonyAdapter.OnVideoCompletedEvent -= video_ad_reward_listener;
+	}
+
 	#region Tapjoy Proxies+
 
 	/// <summary>

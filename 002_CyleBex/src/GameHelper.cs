@@ -428,6 +428,7 @@ public static class GameHelper
 			}
 			yield return new WaitForEndOfFrame();
 		}
+		if( target != null && target.gameObject.activeInHierarchy ) { target.localPosition = end_position; }
 	}
 
 	public static bool is_active( Behaviour mb ) { return mb != null && mb.enabled && mb.gameObject.activeInHierarchy; }

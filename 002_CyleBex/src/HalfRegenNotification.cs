@@ -22,6 +22,7 @@ public class HalfRegenNotification : Notification
 	public void set_regen_data(RegenNotificationData data)
 	{
 		this.m_notification_data = data;
+		this.m_selected_alert_body = null;
 	}
 	
 	public override string Name 
@@ -55,8 +56,8 @@ public class HalfRegenNotification : Notification
 
 	private void update_alert_body_text()
 	{
-		// The text is chosen once and cached, so the body and ticker always match. It is never
-		// re-chosen, even after the data changes.
+		// The text is chosen once for each data set and cached, so the body and ticker always
+		// match.
 		if(m_selected_alert_body == null)
 		{
 			int random_index = UnityEngine.Random.Range(0, m_random_alert_body_text.Length);

@@ -19,6 +19,7 @@ public class MaxRegenNotification : Notification
 	public void set_regen_data(RegenNotificationData data)
 	{
 		this.m_notification_data = data;
+		this.m_selected_alert_body = null;
 	}
 	
 	public override string Name 

@@ -38,6 +38,11 @@ public class OutOfCoinsInterstitial : MonoBehaviour
 			return;
 	}
 
+	void OnDestroy()
+	{
+		SessionManager.OnApplicationResumeEvent -= on_application_resume;
+	}
+
 	public static OutOfCoinsInterstitial get_instance()
 	{
 		return s_singleton;
@@ -52,10 +57,10 @@ public class OutOfCoinsInterstitial : MonoBehaviour
 	{
 		s_num_player_coins = value;
 
-		if (s_num_player_coins == 0)
+		// Nothing starts before an instance has woken. Only a balance of exactly 0 triggers this,
+		// not a negative one.
+		if (s_num_player_coins == 0 && s_singleton != null)
 		{
-			// Throws if no instance has woken yet. Only a balance of exactly 0 triggers this, not
-			// a negative one.
 			s_singleton.StartCoroutine(s_singleton.start_ooc_dialog_grace_period_timer());
 			show_out_of_coins_interstitial();
 		}

@@ -32,7 +32,7 @@ public class ScreenManager : MonoBehaviour
 	public static ScreenManager get_instance()
 	{
 		if(s_instance == null)
-			s_instance = new ScreenManager();
+			s_instance = new GameObject("ScreenManager").AddComponent<ScreenManager>();
 		
 		return s_instance;
 	}

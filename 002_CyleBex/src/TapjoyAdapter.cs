@@ -88,13 +88,15 @@ public class TapjoyAdapter : AdWrapperBase, ITapjoyEvent, IInterstitial
         // closed.
         FreeCoins.start_delayed_point_check_coroutine(points_check_delay_seconds);
 
-        // Paired with the unsubscribe in shutdown; the TapjoyPlugin delegates added above are
-        // never removed.
+        // Paired with the unsubscribes in shutdown.
         SessionManager.OnApplicationResumeEvent += on_application_resume;
     }
 
     public override void shutdown()
     {
+        TapjoyPlugin.getTapPointsSucceeded -= points_loaded;
+        TapjoyPlugin.viewClosed -= view_closed;
+        TapjoyPlugin.showOffersFailed -= offer_wall_failed_to_load;
         SessionManager.OnApplicationResumeEvent -= on_application_resume;
     }
 

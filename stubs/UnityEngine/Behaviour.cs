@@ -15,7 +15,9 @@ namespace UnityEngine
 			set
 			{
 				if (m_enabled && !value && this is MonoBehaviour mb && mb.awoken && gameObject.activeInHierarchy) mb.Call("OnDisable");
+				bool was = m_enabled;
 				m_enabled = value;
+				if (!was && value && this is MonoBehaviour woken && woken.awoken && gameObject.activeInHierarchy) woken.Call("OnEnable");
 			}
 		}
 	}
@@ -50,6 +52,7 @@ namespace UnityEngine
 		{
 			awoken = true;
 			Call("Awake");
+			if (!destroyed && enabled) Call("OnEnable");
 			if (!destroyed) Call("Main");
 		}
 

@@ -34,7 +34,7 @@ namespace UnityEngine
 		{
 			bool was = activeInHierarchy;
 			m_activeSelf = value;
-			if (!was && activeInHierarchy) WakeTree();
+			if (!was && activeInHierarchy) WakeTree(true);
 			if (was && !activeInHierarchy) Sleep();
 		}
 
@@ -45,12 +45,18 @@ namespace UnityEngine
 			if (!state) SetActive(false);
 		}
 
-		// Awake (then Main) for the behaviours of an object that is now active, and of its active children.
-		internal void WakeTree()
+		// Awake (then OnEnable and Main) for the behaviours of an object that is now active, and of its active children;
+		// when the object was turned on, OnEnable again for those that woke before.
+		internal void WakeTree(bool turnedOn = false)
 		{
 			if (destroyed || !activeInHierarchy) return;
-			foreach (var c in components.ToArray()) if (c is MonoBehaviour mb && !mb.awoken && !mb.destroyed) mb.Wake();
-			foreach (var child in m_transform.children.ToArray()) child.gameObject.WakeTree();
+			foreach (var c in components.ToArray())
+				if (c is MonoBehaviour mb && !mb.destroyed)
+				{
+					if (!mb.awoken) mb.Wake();
+					else if (turnedOn && mb.enabled) mb.Call("OnEnable");
+				}
+			foreach (var child in m_transform.children.ToArray()) child.gameObject.WakeTree(turnedOn);
 		}
 
 		// The object went inactive: its behaviours are disabled and their coroutines end.
