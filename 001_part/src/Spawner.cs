@@ -155,7 +155,7 @@ public partial class Spawner : MonoBehaviour
 
 	public virtual bool Get_Is_Valid_Starting_Christmas_Special_Coin(int coin_index)
 	{
-		return (coin_index == COIN_PREFAB_INDEX_BLUE_SILVER || coin_index == COIN_PREFAB_INDEX_RED_RED || coin_index == COIN_PREFAB_INDEX_SILVER_PINK || coin_index == COIN_PREFAB_INDEX_GREEN_PURPLE || coin_index == COIN_PREFAB_INDEX_15XP || coin_index == COIN_PREFAB_INDEX_30XP || coin_index == COIN_PREFAB_INDEX_50XP || coin_index == COIN_PREFAB_INDEX_GIANT || coin_index == COIN_PREFAB_INDEX_GIFT || coin_index == COIN_PREFAB_INDEX_WHITE) ? true : false;
+		return (coin_index == COIN_PREFAB_INDEX_BLUE_SILVER || coin_index == COIN_PREFAB_INDEX_RED_RED || coin_index == COIN_PREFAB_INDEX_SILVER_PINK || coin_index == COIN_PREFAB_INDEX_GREEN_PURPLE || coin_index == COIN_PREFAB_INDEX_15XP || coin_index == COIN_PREFAB_INDEX_30XP || coin_index == COIN_PREFAB_INDEX_50XP || coin_index == COIN_PREFAB_INDEX_GIANT || coin_index == COIN_PREFAB_INDEX_GIFT || coin_index == COIN_PREFAB_INDEX_WHITE);
 	}
 
 	public virtual IEnumerator Start_Spawner()
@@ -166,13 +166,13 @@ public partial class Spawner : MonoBehaviour
 		GameState.collections_manager_script.Load_Trinkets_In_Game();
 		// The per-game-type flag makes the starting coins and gift appear only on the first run;
 		// every later start only restores saved state.
-		if (1 == sTools.Get_Pref(RuntimeServices.op_Addition(GameState.game_type, "_not_a_fresh_install"), 0))
+		if (1 == sTools.Get_Pref(GameState.game_type + "_not_a_fresh_install", 0))
 		{
 			yield break;
 		}
 		// The flag is set before anything is created, so a start that is stopped partway is still
 		// never repeated.
-		sTools.Set_Pref(RuntimeServices.op_Addition(GameState.game_type, "_not_a_fresh_install"), 1);
+		sTools.Set_Pref(GameState.game_type + "_not_a_fresh_install", 1);
 		int starting_front_coin_index = COIN_PREFAB_INDEX_GIFT;
 		int starting_rear_coin_index = COIN_PREFAB_INDEX_RED_RED;
 		if (GameState.game_type == "Christmas")
@@ -190,27 +190,23 @@ public partial class Spawner : MonoBehaviour
 		}
 		GameObject special_coin = (GameObject)UnityEngine.Object.Instantiate(SPECIAL_COIN_PREFABS[starting_front_coin_index], STARTUP_LOCATION_OF_SPECIAL_COIN_01.position, Quaternion.Euler(-90f, 0f, 0f));
 		float scale_x = special_coin.transform.localScale.x * SPECIAL_COIN_FINAL_SCALE;
-		Vector3 vector = special_coin.transform.localScale;
-		vector.x = scale_x;
-		Vector3 vector2 = vector;
-		special_coin.transform.localScale = vector2;
+		Vector3 scale = special_coin.transform.localScale;
+		scale.x = scale_x;
+		special_coin.transform.localScale = scale;
 		float scale_y = special_coin.transform.localScale.y * SPECIAL_COIN_FINAL_SCALE;
-		Vector3 vector3 = special_coin.transform.localScale;
-		vector3.y = scale_y;
-		Vector3 vector4 = vector3;
-		special_coin.transform.localScale = vector4;
+		scale = special_coin.transform.localScale;
+		scale.y = scale_y;
+		special_coin.transform.localScale = scale;
 		GameState.spawner_script.Add_New_Special_Coin(special_coin);
 		special_coin = (GameObject)UnityEngine.Object.Instantiate(SPECIAL_COIN_PREFABS[starting_rear_coin_index], STARTUP_LOCATION_OF_SPECIAL_COIN_02.position, Quaternion.Euler(-90f, 0f, 0f));
 		float scale_x2 = special_coin.transform.localScale.x * SPECIAL_COIN_FINAL_SCALE;
-		Vector3 vector5 = special_coin.transform.localScale;
-		vector5.x = scale_x2;
-		Vector3 vector6 = vector5;
-		special_coin.transform.localScale = vector6;
+		scale = special_coin.transform.localScale;
+		scale.x = scale_x2;
+		special_coin.transform.localScale = scale;
 		float scale_y2 = special_coin.transform.localScale.y * SPECIAL_COIN_FINAL_SCALE;
-		Vector3 vector7 = special_coin.transform.localScale;
-		vector7.y = scale_y2;
-		Vector3 vector8 = vector7;
-		special_coin.transform.localScale = vector8;
+		scale = special_coin.transform.localScale;
+		scale.y = scale_y2;
+		special_coin.transform.localScale = scale;
 		GameState.spawner_script.Add_New_Special_Coin(special_coin);
 		// Saved straight away so the starting coins survive even if the session ends before any
 		// other save.
@@ -287,18 +283,16 @@ public partial class Spawner : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		GameObject giant_coin = (GameObject)UnityEngine.Object.Instantiate(SPECIAL_COIN_PREFABS[COIN_PREFAB_INDEX_GIANT], TRANS_GIANT_COIN_SPAWN.position, TRANS_GIANT_COIN_SPAWN.rotation);
 		float forward_speed = 0.67f;
-		Vector3 vector = giant_coin.rigidbody.velocity;
-		vector.z = forward_speed;
-		Vector3 vector2 = vector;
-		giant_coin.rigidbody.velocity = vector2;
+		Vector3 velocity = giant_coin.rigidbody.velocity;
+		velocity.z = forward_speed;
+		giant_coin.rigidbody.velocity = velocity;
 		// The extra height applies only to the two aspect-ratio codes given here.
-		if ((int)AspectRatios.GetAspectRatio() == 916 || (int)AspectRatios.GetAspectRatio() == 6001004)
+		if (AspectRatios.GetAspectRatio() == 916 || AspectRatios.GetAspectRatio() == 6001004)
 		{
 			float offset = giant_coin.transform.position.y + m_giant_coin_screen_offset;
 			Vector3 position = giant_coin.transform.position;
 			position.y = offset;
-			Vector3 vector3 = position;
-			giant_coin.transform.position = vector3;
+			giant_coin.transform.position = position;
 		}
 		Add_New_Special_Coin(giant_coin);
 	}
@@ -375,7 +369,7 @@ public partial class Spawner : MonoBehaviour
 		for (int i = 0; i < extra_coins_to_drop; i++)
 		{
 			yield return new WaitForSeconds(0.1f);
-			Debug.Log(RuntimeServices.op_Addition("offset_location.x  = ", offset_location.x));
+			Debug.Log("offset_location.x  = " + offset_location.x);
 			GameObject new_coin = Spawn_Coin(offset_location, TRANS_COIN_SPAWN.rotation);
 			Coin coin_script = (Coin)new_coin.GetComponent(typeof(Coin));
 			StartCoroutine_Auto(coin_script.Arrive_From_Shower(true));
@@ -541,18 +535,18 @@ public partial class Spawner : MonoBehaviour
 
 	public virtual void Setup_Gold_Coin_Friction()
 	{
-		int num = 0;
+		int extra_coins = 0;
 		if (GameState.device_generation == 2)
 		{
-			num = 5;
+			extra_coins = 5;
 		}
 		if (GameState.device_generation == 1)
 		{
-			num = 10;
+			extra_coins = 10;
 		}
 		// Older devices count 5 or 10 extra coins, so they reach lower friction with fewer real
 		// coins.
-		int total_coins = GameState.spawner_script.Get_Total_Coins() + num;
+		int total_coins = GameState.spawner_script.Get_Total_Coins() + extra_coins;
 		// The levels go up in order; the first one the total is below picks the friction. If the
 		// total is 100 or more, none match and the friction stays as it was.
 		for (int i = 0; i < Extensions.get_length(m_friction_levels); i++)
@@ -581,7 +575,7 @@ public partial class Spawner : MonoBehaviour
 					if ((bool)coin)
 					{
 						coin_script = (Coin)coin.GetComponent(typeof(Coin));
-						UnityRuntimeServices.Update(iterator, (object)coin);
+						UnityRuntimeServices.Update(iterator, coin);
 						coin_script.Set_Coin_Dynamic_Friction(m_friction_values[i]);
 					}
 				}
@@ -597,7 +591,7 @@ public partial class Spawner : MonoBehaviour
 					if ((bool)coin2)
 					{
 						coin_script = (Coin)coin2.GetComponent(typeof(Coin));
-						UnityRuntimeServices.Update(iterator2, (object)coin2);
+						UnityRuntimeServices.Update(iterator2, coin2);
 						coin_script.Set_Coin_Dynamic_Friction(m_friction_values[i]);
 					}
 				}
@@ -633,15 +627,13 @@ public partial class Spawner : MonoBehaviour
 				continue;
 			}
 			float scale_x = new_special_coin.transform.localScale.x * scale_multiplier;
-			Vector3 vector = new_special_coin.transform.localScale;
-			vector.x = scale_x;
-			Vector3 vector2 = vector;
-			new_special_coin.transform.localScale = vector2;
+			Vector3 scale = new_special_coin.transform.localScale;
+			scale.x = scale_x;
+			new_special_coin.transform.localScale = scale;
 			float scale_y = new_special_coin.transform.localScale.y * scale_multiplier;
-			Vector3 vector3 = new_special_coin.transform.localScale;
-			vector3.y = scale_y;
-			Vector3 vector4 = vector3;
-			new_special_coin.transform.localScale = vector4;
+			scale = new_special_coin.transform.localScale;
+			scale.y = scale_y;
+			new_special_coin.transform.localScale = scale;
 			yield return new WaitForSeconds(0.01f);
 		}
 	}
@@ -809,15 +801,13 @@ public partial class Spawner : MonoBehaviour
 				continue;
 			}
 			float scale_x = new_special_coin.transform.localScale.x * INCREMENTAL_SPECIAL_SCALE;
-			Vector3 vector = new_special_coin.transform.localScale;
-			vector.x = scale_x;
-			Vector3 vector2 = vector;
-			new_special_coin.transform.localScale = vector2;
+			Vector3 scale = new_special_coin.transform.localScale;
+			scale.x = scale_x;
+			new_special_coin.transform.localScale = scale;
 			float scale_y = new_special_coin.transform.localScale.y * INCREMENTAL_SPECIAL_SCALE;
-			Vector3 vector3 = new_special_coin.transform.localScale;
-			vector3.y = scale_y;
-			Vector3 vector4 = vector3;
-			new_special_coin.transform.localScale = vector4;
+			scale = new_special_coin.transform.localScale;
+			scale.y = scale_y;
+			new_special_coin.transform.localScale = scale;
 			yield return new WaitForSeconds(0.01f);
 		}
 		// Saved after the grow steps, so the new special coin survives a restart.
@@ -1083,15 +1073,15 @@ public partial class Spawner : MonoBehaviour
 			// Each saved coin takes four keys: game type, field name and the running count of
 			// saved coins, so keys stay dense from 0 even when destroyed coins in the list are
 			// skipped.
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(GameState.game_type, "_s_sp_coin_type"), special_coins_saved), coin_script.m_coin_type);
-			PlayerPrefs.SetFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition(GameState.game_type, "_s_sp_coin_x"), special_coins_saved), special_coin_transform.position.x);
-			PlayerPrefs.SetFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition(GameState.game_type, "_s_sp_coin_y"), special_coins_saved), special_coin_transform.position.y);
-			PlayerPrefs.SetFloat(RuntimeServices.op_Addition(RuntimeServices.op_Addition(GameState.game_type, "_s_sp_coin_z"), special_coins_saved), special_coin_transform.position.z);
+			PlayerPrefs.SetInt(GameState.game_type + "_s_sp_coin_type" + special_coins_saved, coin_script.m_coin_type);
+			PlayerPrefs.SetFloat(GameState.game_type + "_s_sp_coin_x" + special_coins_saved, special_coin_transform.position.x);
+			PlayerPrefs.SetFloat(GameState.game_type + "_s_sp_coin_y" + special_coins_saved, special_coin_transform.position.y);
+			PlayerPrefs.SetFloat(GameState.game_type + "_s_sp_coin_z" + special_coins_saved, special_coin_transform.position.z);
 			special_coins_saved++;
 		}
 		// The count is written last and is the only bound Load reads, so stale entries above it
 		// from an earlier, larger save are ignored.
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition(GameState.game_type, "_sp_coins_saved"), special_coins_saved);
+		PlayerPrefs.SetInt(GameState.game_type + "_sp_coins_saved", special_coins_saved);
 	}
 
 	public virtual void Load_Special_Coins_In_Game()
@@ -1099,12 +1089,12 @@ public partial class Spawner : MonoBehaviour
 		// The flag is set before any coin is created, so later saves are allowed even when nothing
 		// was stored.
 		m_loaded_special_coins = true;
-		int special_coins_saved = sTools.Get_Pref(RuntimeServices.op_Addition(GameState.game_type, "_sp_coins_saved"), 0);
+		int special_coins_saved = sTools.Get_Pref(GameState.game_type + "_sp_coins_saved", 0);
 		for (int i = 0; i < special_coins_saved; i++)
 		{
 			// A missing type key falls back to index 1 rather than 0, so a half-written save still
 			// yields a special prefab instead of a plain gold coin.
-			int coin_type = sTools.Get_Pref(RuntimeServices.op_Addition(RuntimeServices.op_Addition(GameState.game_type, "_s_sp_coin_type"), i), 1);
+			int coin_type = sTools.Get_Pref(GameState.game_type + "_s_sp_coin_type" + i, 1);
 			GameObject special_coin = (GameObject)UnityEngine.Object.Instantiate(SPECIAL_COIN_PREFABS[coin_type], TRANS_COIN_SPAWN.position, TRANS_COIN_SPAWN.rotation);
 			Add_New_Special_Coin(special_coin);
 			Transform special_coin_transform = special_coin.transform;
@@ -1113,37 +1103,32 @@ public partial class Spawner : MonoBehaviour
 			if (coin_type != COIN_PREFAB_INDEX_GIANT)
 			{
 				float scale_x = special_coin_transform.localScale.x * SPECIAL_COIN_FINAL_SCALE;
-				Vector3 vector = special_coin_transform.localScale;
-				vector.x = scale_x;
-				Vector3 vector2 = vector;
-				special_coin_transform.localScale = vector2;
+				Vector3 scale = special_coin_transform.localScale;
+				scale.x = scale_x;
+				special_coin_transform.localScale = scale;
 				float scale_y = special_coin_transform.localScale.y * SPECIAL_COIN_FINAL_SCALE;
-				Vector3 vector3 = special_coin_transform.localScale;
-				vector3.y = scale_y;
-				Vector3 vector4 = vector3;
-				special_coin_transform.localScale = vector4;
+				scale = special_coin_transform.localScale;
+				scale.y = scale_y;
+				special_coin_transform.localScale = scale;
 				if (GameState.device_generation == 1 || GameState.device_generation == 2)
 				{
 					special_coin_transform.localScale = (special_coin_transform.localScale + new Vector3(0.25f, 0.25f, 0.25f)) * 0.9f;
 				}
 			}
-			float loaded_x = sTools.Get_Pref(RuntimeServices.op_Addition(RuntimeServices.op_Addition(GameState.game_type, "_s_sp_coin_x"), i), 0f);
+			float loaded_x = sTools.Get_Pref(GameState.game_type + "_s_sp_coin_x" + i, 0f);
 			Vector3 position = special_coin_transform.position;
 			position.x = loaded_x;
-			Vector3 vector5 = position;
-			special_coin_transform.position = vector5;
+			special_coin_transform.position = position;
 			// The stored height is raised by 0.1 so the restored coin drops onto the bed instead
 			// of starting inside it; 0.17 is used when no height was saved.
-			float loaded_y = sTools.Get_Pref(RuntimeServices.op_Addition(RuntimeServices.op_Addition(GameState.game_type, "_s_sp_coin_y"), i), 0.17f) + 0.1f;
-			Vector3 vector6 = special_coin_transform.position;
-			vector6.y = loaded_y;
-			Vector3 vector7 = vector6;
-			special_coin_transform.position = vector7;
-			float loaded_z = sTools.Get_Pref(RuntimeServices.op_Addition(RuntimeServices.op_Addition(GameState.game_type, "_s_sp_coin_z"), i), 0f);
-			Vector3 position2 = special_coin_transform.position;
-			position2.z = loaded_z;
-			Vector3 vector8 = position2;
-			special_coin_transform.position = vector8;
+			float loaded_y = sTools.Get_Pref(GameState.game_type + "_s_sp_coin_y" + i, 0.17f) + 0.1f;
+			position = special_coin_transform.position;
+			position.y = loaded_y;
+			special_coin_transform.position = position;
+			float loaded_z = sTools.Get_Pref(GameState.game_type + "_s_sp_coin_z" + i, 0f);
+			position = special_coin_transform.position;
+			position.z = loaded_z;
+			special_coin_transform.position = position;
 			// A restored giant coin is marked as already landed, so the landing handling it would
 			// get when dropped from above is not repeated.
 			if (coin_type == COIN_PREFAB_INDEX_GIANT)
