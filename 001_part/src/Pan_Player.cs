@@ -149,7 +149,7 @@ public class Pan_Player : MonoBehaviour
         this.PRIZE_WAIT_TIME *= GameState.unpaused_game_speed;
         // The bonus threshold depends on this flag, so it must be loaded before
         // Set_Bonus_Count_Requirement runs on the next line.
-        this.m_got_prize_once = sTools.Get_Pref(RuntimeServices.op_Addition(GameState.game_type, "_got_prize_once"), 0);
+        this.m_got_prize_once = sTools.Get_Pref(GameState.game_type + "_got_prize_once", 0);
         this.Set_Bonus_Count_Requirement();
         this.tutorial_popup_script = (TutorialPopup)this.gameObject.GetComponent(typeof(TutorialPopup));
 
@@ -180,7 +180,7 @@ public class Pan_Player : MonoBehaviour
         if (this.m_got_prize_once == 0)
         {
             this.m_got_prize_once = 1;
-            PlayerPrefs.SetInt(RuntimeServices.op_Addition(GameState.game_type, "_got_prize_once"), 1);
+            PlayerPrefs.SetInt(GameState.game_type + "_got_prize_once", 1);
             this.Set_Bonus_Count_Requirement();
         }
     }
@@ -284,7 +284,7 @@ public class Pan_Player : MonoBehaviour
     public virtual IEnumerator Pop_Up_Coin_Income(int amount)
     {
         this.pop_up_count++;
-        this.TEXT_COIN_INCOME_POPUP.text = RuntimeServices.op_Addition("+", amount);
+        this.TEXT_COIN_INCOME_POPUP.text = "+" + amount;
         this.EMITTER_PLUS_COIN_FX.emit = true;
 
         yield return new WaitForSeconds(3f);
@@ -317,7 +317,7 @@ public class Pan_Player : MonoBehaviour
             }
             if (update_pref_now)
             {
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition(GameState.game_type, "_total_coins"), GameState.player_coins);
+                PlayerPrefs.SetInt(GameState.game_type + "_total_coins", GameState.player_coins);
             }
             else
             {
@@ -331,7 +331,7 @@ public class Pan_Player : MonoBehaviour
                 yield return new WaitForSeconds(1.5f);
 
                 this.m_updating_coins_pref = false;
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition(GameState.game_type, "_total_coins"), GameState.player_coins);
+                PlayerPrefs.SetInt(GameState.game_type + "_total_coins", GameState.player_coins);
             }
         }
         MetricsJavascriptInformationConverter.coin_balance = GameState.player_coins;
@@ -366,9 +366,9 @@ public class Pan_Player : MonoBehaviour
         // Counts past the number of bonus message slots are clamped back to that number, so a long
         // streak keeps showing the last message and later scores the top streak value instead of
         // indexing past the array.
-        if (this.m_coin_bonus_count > Extensions.get_length((System.Array)this.TRANS_BONUS_MESSAGES))
+        if (this.m_coin_bonus_count > Extensions.get_length(this.TRANS_BONUS_MESSAGES))
         {
-            this.m_coin_bonus_count = Extensions.get_length((System.Array)this.TRANS_BONUS_MESSAGES);
+            this.m_coin_bonus_count = Extensions.get_length(this.TRANS_BONUS_MESSAGES);
         }
         else
         {
@@ -397,9 +397,8 @@ public class Pan_Player : MonoBehaviour
                 if (coin_type > 0)
                 {
                     this.m_floating_bonus_message_up = false;
-                    float y2 = -50f;
                     Vector3 localPosition2 = this.TRANS_BONUS_MESSAGES[count - 1].localPosition;
-                    localPosition2.y = y2;
+                    localPosition2.y = -50f;
                     this.TRANS_BONUS_MESSAGES[count - 1].localPosition = localPosition2;
                 }
             }
@@ -409,9 +408,8 @@ public class Pan_Player : MonoBehaviour
                 Vector3 localPosition = this.TRANS_BONUS_MESSAGES[count - 1].localPosition;
                 localPosition.y = y;
                 this.TRANS_BONUS_MESSAGES[count - 1].localPosition = localPosition;
-                int num = -50;
                 Vector3 localPosition2 = this.TRANS_BONUS_MESSAGES[count - 2].localPosition;
-                localPosition2.y = num;
+                localPosition2.y = -50f;
                 this.TRANS_BONUS_MESSAGES[count - 2].localPosition = localPosition2;
             }
         }
@@ -429,9 +427,8 @@ public class Pan_Player : MonoBehaviour
             Vector3 localPosition = transform_to_display.localPosition;
             localPosition.y = y;
             transform_to_display.localPosition = localPosition;
-            int num = 50;
             Vector3 localPosition2 = this.m_special_recieved_message_trans.localPosition;
-            localPosition2.y = num;
+            localPosition2.y = 50f;
             this.m_special_recieved_message_trans.localPosition = localPosition2;
         }
         else
@@ -450,7 +447,7 @@ public class Pan_Player : MonoBehaviour
     {
         // The streak count is clamped into the increment table, so any streak of six or more
         // scores the last entry, 81. Example: a streak of 3 adds 36 and a streak of 10 adds 81.
-        count = Mathf.Clamp(count, 0, Extensions.get_length((System.Array)this.a_bonus_increments) - 1);
+        count = Mathf.Clamp(count, 0, Extensions.get_length(this.a_bonus_increments) - 1);
         this.m_bonus_count += this.a_bonus_increments[count];
         // Streaks longer than three coins also turn one coin on the board silver, whether or not
         // the drop threshold is reached.
@@ -472,47 +469,47 @@ public class Pan_Player : MonoBehaviour
     {
         // A trinket may only be spawned while fewer than MAX_TRINKETS_IN_PLAY are already in the
         // play area.
-        bool flag = GameState.collections_manager_script.a_obj_trinkets_in_play_area.length < this.MAX_TRINKETS_IN_PLAY;
-        int num = 0;
-        int num2 = 0;
+        bool has_room_for_trinket = GameState.collections_manager_script.a_obj_trinkets_in_play_area.length < this.MAX_TRINKETS_IN_PLAY;
+        int non_silver_special_count = 0;
+        int red_coin_count = 0;
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(GameState.spawner_script.m_special_coins_in_game);
         while (enumerator.MoveNext())
         {
-            GameObject gameObject = (GameObject)enumerator.Current;
+            GameObject special_coin = (GameObject)enumerator.Current;
             Coin coin = default(Coin);
             // Destroyed coins can still sit in the special-coin list. They are skipped so that
             // only live coins count toward the limits.
-            if (gameObject)
+            if (special_coin)
             {
-                coin = (Coin)gameObject.GetComponent(typeof(Coin));
-                UnityRuntimeServices.Update(enumerator, gameObject);
+                coin = (Coin)special_coin.GetComponent(typeof(Coin));
+                UnityRuntimeServices.Update(enumerator, special_coin);
             }
             if (coin)
             {
                 if (!coin.Is_Silver_Coin())
                 {
-                    num++;
+                    non_silver_special_count++;
                 }
                 if (coin.Is_Red_Coin())
                 {
-                    num2++;
+                    red_coin_count++;
                 }
             }
         }
-        bool flag2 = num < this.MAX_NON_SILVER_SPECIAL_COINS_IN_PLAY;
+        bool has_room_for_special = non_silver_special_count < this.MAX_NON_SILVER_SPECIAL_COINS_IN_PLAY;
         // The stored counter cycles from 0 to TRINKET_DROP_FREQUENCY - 1 and starts at 2 when no
         // pref exists. With a frequency of 3, every third bonus drop (counter value 2) is reserved
         // for a trinket.
-        int num3 = sTools.Get_Pref(RuntimeServices.op_Addition(GameState.game_type, "_special_drop_counter"), 2);
+        int special_drop_counter = sTools.Get_Pref(GameState.game_type + "_special_drop_counter", 2);
         // A special coin is converted only when fewer than the maximum non-silver specials are in
         // play and this is not the trinket turn. Otherwise a trinket spawns on its turn if there
         // is room, and silver is the fallback in every other case.
-        if (flag2 && num3 != this.TRINKET_DROP_FREQUENCY - 1)
+        if (has_room_for_special && special_drop_counter != this.TRINKET_DROP_FREQUENCY - 1)
         {
-            int total_coins2 = GameState.spawner_script.Get_Total_Coins();
+            int total_coins = GameState.spawner_script.Get_Total_Coins();
             // A red coin (type 2) is forced only when the board holds more than 60 coins and no
             // red coin is already in play. Otherwise the spawner picks a random special.
-            if (total_coins2 > 60 && num2 <= 0)
+            if (total_coins > 60 && red_coin_count <= 0)
             {
                 this.StartCoroutine_Auto(GameState.spawner_script.Convert_Random_Coin_To_Special(false, 2));
             }
@@ -520,22 +517,22 @@ public class Pan_Player : MonoBehaviour
             {
                 this.StartCoroutine_Auto(GameState.spawner_script.Convert_Random_Coin_To_Special(true, 0));
             }
-            num3++;
+            special_drop_counter++;
         }
-        else if (flag && num3 == this.TRINKET_DROP_FREQUENCY - 1)
+        else if (has_room_for_trinket && special_drop_counter == this.TRINKET_DROP_FREQUENCY - 1)
         {
             this.StartCoroutine_Auto(GameState.collections_manager_script.Spawn_Random_Trinket(false));
-            num3++;
+            special_drop_counter++;
         }
         else
         {
             this.StartCoroutine_Auto(GameState.spawner_script.Convert_Random_Coin_To_Special(false, GameState.Silver_Coin_Index));
-            num3++;
+            special_drop_counter++;
         }
         // The counter advances on every branch, including the silver fallback, so a trinket turn
         // that is blocked by the trinket limit is spent rather than retried.
-        num3 %= this.TRINKET_DROP_FREQUENCY;
-        PlayerPrefs.SetInt(RuntimeServices.op_Addition(GameState.game_type, "_special_drop_counter"), num3);
+        special_drop_counter %= this.TRINKET_DROP_FREQUENCY;
+        PlayerPrefs.SetInt(GameState.game_type + "_special_drop_counter", special_drop_counter);
     }
 
     /// <summary>
@@ -668,7 +665,7 @@ public class Pan_Player : MonoBehaviour
 
         this.GC_OBJS_BACK.SetActiveRecursively(true);
 
-        this.TEXT_GC_OBJS.text = RuntimeServices.op_Addition(this.m_gamecenter_objects_collected, " GC Coins Collected");
+        this.TEXT_GC_OBJS.text = this.m_gamecenter_objects_collected + " GC Coins Collected";
 
         GameState.sound_script.play_collision_sfx("new_coin");
 
@@ -718,16 +715,16 @@ public class Pan_Player : MonoBehaviour
         string last_game_played = PlayerPrefs.GetString("last_game_played", "Christmas");
         if (Application.loadedLevelName == last_game_played)
         {
-            PopupMessage.show(PopupMessage.PopupType.SUCCESS, RuntimeServices.op_Addition(RuntimeServices.op_Addition("+", number_of_coins), "\nCoins!"), 5f);
+            PopupMessage.show(PopupMessage.PopupType.SUCCESS, "+" + number_of_coins + "\nCoins!", 5f);
             this.StartCoroutine_Auto(GameState.pan_player_script.Add_Coin_To_Player(number_of_coins, true));
             GameState.sound_script.play_menu_sfx("sell");
         }
-        else if (PlayerPrefs.HasKey(RuntimeServices.op_Addition(last_game_played, "_total_coins")))
+        else if (PlayerPrefs.HasKey(last_game_played + "_total_coins"))
         {
-            PopupMessage.show(PopupMessage.PopupType.MAIL, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("+", number_of_coins), " Coins! in "), last_game_played), 5f);
-            int num = PlayerPrefs.GetInt(RuntimeServices.op_Addition(last_game_played, "_total_coins"));
-            num += number_of_coins;
-            PlayerPrefs.SetInt(RuntimeServices.op_Addition(last_game_played, "_total_coins"), num);
+            PopupMessage.show(PopupMessage.PopupType.MAIL, "+" + number_of_coins + " Coins! in " + last_game_played, 5f);
+            int total_coins = PlayerPrefs.GetInt(last_game_played + "_total_coins");
+            total_coins += number_of_coins;
+            PlayerPrefs.SetInt(last_game_played + "_total_coins", total_coins);
         }
     }
 
@@ -810,73 +807,66 @@ public class Pan_Player : MonoBehaviour
 
     public virtual void Update()
     {
-        Transform transform;
-        float num;
-        float num2;
-        float value;
+        Transform message_trans;
+        float step;
+        float new_y;
         // The streak ends once no coin has arrived for more than MAX_DELAY_BETWEEN_COINS (1 s).
         // The count is scored and its message hidden at that point.
         if (this.m_coin_bonus_count > 0)
         {
-            transform = this.TRANS_BONUS_MESSAGES[this.m_coin_bonus_count - 1];
+            message_trans = this.TRANS_BONUS_MESSAGES[this.m_coin_bonus_count - 1];
             if (this.m_floating_bonus_message_up)
             {
-                num = Time.deltaTime * this.BONUS_MESSAGE_SPEED;
-                num2 = transform.localPosition.y + num;
-                if (!(num2 < this.BONUS_MSG_MAX_POS_Y))
+                step = Time.deltaTime * this.BONUS_MESSAGE_SPEED;
+                new_y = message_trans.localPosition.y + step;
+                if (!(new_y < this.BONUS_MSG_MAX_POS_Y))
                 {
-                    value = this.BONUS_MSG_MAX_POS_Y;
-                    Vector3 localPosition = transform.localPosition;
-                    float y = localPosition.y = value;
-                    Vector3 vector = transform.localPosition = localPosition;
+                    Vector3 localPosition = message_trans.localPosition;
+                    localPosition.y = this.BONUS_MSG_MAX_POS_Y;
+                    message_trans.localPosition = localPosition;
                 }
                 else
                 {
-                    value = num2;
-                    Vector3 localPosition = transform.localPosition;
-                    float y = localPosition.y = value;
-                    Vector3 vector = transform.localPosition = localPosition;
+                    Vector3 localPosition = message_trans.localPosition;
+                    localPosition.y = new_y;
+                    message_trans.localPosition = localPosition;
                 }
             }
             if (!(Time.time - this.m_time_of_last_coin <= this.MAX_DELAY_BETWEEN_COINS))
             {
                 this.Apply_Coin_Bonus(this.m_coin_bonus_count);
-                int num3 = -50;
-                Vector3 localPosition = transform.localPosition;
-                float y = localPosition.y = num3;
-                Vector3 vector = transform.localPosition = localPosition;
+                Vector3 localPosition = message_trans.localPosition;
+                localPosition.y = -50f;
+                message_trans.localPosition = localPosition;
                 this.m_coin_bonus_count = 0;
                 this.m_floating_bonus_message_up = false;
             }
         }
-        transform = this.m_special_recieved_message_trans;
+        message_trans = this.m_special_recieved_message_trans;
         if (this.m_floating_special_message_up)
         {
-            num = Time.deltaTime * this.BONUS_MESSAGE_SPEED;
-            num2 = transform.localPosition.y + num;
-            if (!(num2 < this.BONUS_MSG_MAX_POS_Y))
+            step = Time.deltaTime * this.BONUS_MESSAGE_SPEED;
+            new_y = message_trans.localPosition.y + step;
+            if (!(new_y < this.BONUS_MSG_MAX_POS_Y))
             {
-                value = this.BONUS_MSG_MAX_POS_Y;
-                Vector3 localPosition = transform.localPosition;
-                float y = localPosition.y = value;
-                Vector3 vector = transform.localPosition = localPosition;
+                Vector3 localPosition = message_trans.localPosition;
+                localPosition.y = this.BONUS_MSG_MAX_POS_Y;
+                message_trans.localPosition = localPosition;
             }
             else
             {
-                value = num2;
-                Vector3 localPosition = transform.localPosition;
-                float y = localPosition.y = value;
-                Vector3 vector = transform.localPosition = localPosition;
+                Vector3 localPosition = message_trans.localPosition;
+                localPosition.y = new_y;
+                message_trans.localPosition = localPosition;
             }
         }
         // Special messages stay up for m_sepcial_message_display_time seconds after the last one
         // began, and then the slot is cleared.
         if (this.m_floating_special_message_up && !(Time.time - this.m_time_of_special_message_start <= this.m_sepcial_message_display_time))
         {
-            int num3 = -50;
-            Vector3 localPosition = transform.localPosition;
-            float y = localPosition.y = num3;
-            Vector3 vector = transform.localPosition = localPosition;
+            Vector3 localPosition = message_trans.localPosition;
+            localPosition.y = -50f;
+            message_trans.localPosition = localPosition;
             this.m_floating_special_message_up = false;
             this.m_special_recieved_message_trans = null;
         }
@@ -885,32 +875,30 @@ public class Pan_Player : MonoBehaviour
         // and finally reset to the saved pose.
         if (this.m_prize_message_floating_up)
         {
-            num = Time.deltaTime * this.PRIZE_MESSAGE_SPEED;
-            num2 = this.TRANS_PRIZE_MESSAGE.localPosition.y + num;
-            if (!(num2 < this.MIDSCREEN_PRIZE_MESSAGE_POS_Y))
+            step = Time.deltaTime * this.PRIZE_MESSAGE_SPEED;
+            new_y = this.TRANS_PRIZE_MESSAGE.localPosition.y + step;
+            if (!(new_y < this.MIDSCREEN_PRIZE_MESSAGE_POS_Y))
             {
-                value = this.MIDSCREEN_PRIZE_MESSAGE_POS_Y;
                 Vector3 localPosition = this.TRANS_PRIZE_MESSAGE.localPosition;
-                float y = localPosition.y = value;
-                Vector3 vector = this.TRANS_PRIZE_MESSAGE.localPosition = localPosition;
+                localPosition.y = this.MIDSCREEN_PRIZE_MESSAGE_POS_Y;
+                this.TRANS_PRIZE_MESSAGE.localPosition = localPosition;
                 this.m_prize_wait_start_time = Time.time;
                 this.m_prize_message_floating_up = false;
                 this.m_prize_waiting = true;
             }
             else
             {
-                value = num2;
                 Vector3 localPosition = this.TRANS_PRIZE_MESSAGE.localPosition;
-                float y = localPosition.y = value;
-                Vector3 vector = this.TRANS_PRIZE_MESSAGE.localPosition = localPosition;
+                localPosition.y = new_y;
+                this.TRANS_PRIZE_MESSAGE.localPosition = localPosition;
             }
         }
         else if (this.m_prize_message_floating_to_button)
         {
-            num = Time.deltaTime * this.PRIZE_MESSAGE_SPEED;
-            float num4 = this.TRANS_PRIZE_MESSAGE.localPosition.x + num * this.DIRECTION_TO_PRIZE_BUTTON.x;
-            float num5 = this.TRANS_PRIZE_MESSAGE.localPosition.y + num * this.DIRECTION_TO_PRIZE_BUTTON.y;
-            if (!(num4 < this.PRIZE_FINAL_POS_X))
+            step = Time.deltaTime * this.PRIZE_MESSAGE_SPEED;
+            float new_x = this.TRANS_PRIZE_MESSAGE.localPosition.x + step * this.DIRECTION_TO_PRIZE_BUTTON.x;
+            new_y = this.TRANS_PRIZE_MESSAGE.localPosition.y + step * this.DIRECTION_TO_PRIZE_BUTTON.y;
+            if (!(new_x < this.PRIZE_FINAL_POS_X))
             {
                 this.TRANS_PRIZE_MESSAGE.transform.position = this.ORIGINAL_XFORM_OF_PRIZE_MSG.position;
                 this.TRANS_PRIZE_MESSAGE.transform.localScale = this.ORIGINAL_XFORM_OF_PRIZE_MSG.localScale;
@@ -920,14 +908,12 @@ public class Pan_Player : MonoBehaviour
             }
             else
             {
-                value = num4;
                 Vector3 localPosition = this.TRANS_PRIZE_MESSAGE.localPosition;
-                float x = localPosition.x = value;
-                Vector3 vector = this.TRANS_PRIZE_MESSAGE.localPosition = localPosition;
-                value = num5;
+                localPosition.x = new_x;
+                this.TRANS_PRIZE_MESSAGE.localPosition = localPosition;
                 localPosition = this.TRANS_PRIZE_MESSAGE.localPosition;
-                float y = localPosition.y = value;
-                vector = (this.TRANS_PRIZE_MESSAGE.localPosition = localPosition);
+                localPosition.y = new_y;
+                this.TRANS_PRIZE_MESSAGE.localPosition = localPosition;
             }
         }
         else if (this.m_prize_waiting && !(Time.time - this.m_prize_wait_start_time <= this.PRIZE_WAIT_TIME))
@@ -940,29 +926,29 @@ public class Pan_Player : MonoBehaviour
         if (this.m_prize_message_expanding)
         {
             this.elapsed_time += Time.deltaTime;
-            float num6 = this.elapsed_time / this.TOTAL_PRIZE_MSG_EXPAND_ANIMATION_TIME;
-            if (!(num6 <= 1f))
+            float fraction_expanded = this.elapsed_time / this.TOTAL_PRIZE_MSG_EXPAND_ANIMATION_TIME;
+            if (!(fraction_expanded <= 1f))
             {
                 this.m_prize_message_expanding = false;
             }
             else
             {
-                this.TRANS_PRIZE_MESSAGE.localScale = this.ORIGINAL_XFORM_OF_PRIZE_MSG.localScale * num6;
+                this.TRANS_PRIZE_MESSAGE.localScale = this.ORIGINAL_XFORM_OF_PRIZE_MSG.localScale * fraction_expanded;
             }
         }
         else if (this.m_prize_message_shrinking)
         {
             // Each frame the scale shrinks by the same fraction. Example: at 60 fps the scale
             // loses about 7% per frame (1.45 × 3 / 60).
-            float num7 = Time.deltaTime * this.PRIZE_MSG_EXPAND_SPEED * 3f;
-            this.TRANS_PRIZE_MESSAGE.localScale -= this.TRANS_PRIZE_MESSAGE.localScale * num7;
+            float shrink_fraction = Time.deltaTime * this.PRIZE_MSG_EXPAND_SPEED * 3f;
+            this.TRANS_PRIZE_MESSAGE.localScale -= this.TRANS_PRIZE_MESSAGE.localScale * shrink_fraction;
         }
     }
 
     public virtual void zero_coins()
     {
         GameState.player_coins = 0;
-        PlayerPrefs.SetInt(RuntimeServices.op_Addition(GameState.game_type, "_total_coins"), GameState.player_coins);
+        PlayerPrefs.SetInt(GameState.game_type + "_total_coins", GameState.player_coins);
     }
 
     public virtual void collect_gc_coin()
