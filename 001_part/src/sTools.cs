@@ -12,7 +12,7 @@ public class sTools : MonoBehaviour
 	public static void SetRenderQueue (GameObject go, bool applyToChildren, int queue)
 	{
 		if (applyToChildren) {
-			Transform transform;
+			Transform child;
 			// Only direct children are visited, since transform enumeration does not go deeper.
 			IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator (go.transform);
 			while (enumerator.MoveNext()) {
@@ -20,13 +20,13 @@ public class sTools : MonoBehaviour
 				if (!(current is Transform)) {
 					current = Boo.Lang.Runtime.RuntimeServices.Coerce (current, typeof(Transform));
 				}
-				transform = (Transform)current;
+				child = (Transform)current;
 				// Children without a renderer or material are skipped.
-				if (!(transform.renderer) || !(transform.renderer.material)) {
+				if (!(child.renderer) || !(child.renderer.material)) {
 					continue;
 				}
-				transform.renderer.material.renderQueue = queue;
-				UnityScript.Lang.UnityRuntimeServices.Update (enumerator, transform);
+				child.renderer.material.renderQueue = queue;
+				UnityScript.Lang.UnityRuntimeServices.Update (enumerator, child);
 			}
 		}
 		if (go.renderer && go.renderer.material) {
@@ -76,30 +76,30 @@ public class sTools : MonoBehaviour
 	/// </summary>
 	public static int Get_Next_Cycle_Pref (string key, int total_values)
 	{
-		int num = Get_Pref (key, 0);
-		int num2 = (num + 1) % total_values;
-		PlayerPrefs.SetInt (key, num2);
-		return (num2);
+		int current_index = Get_Pref (key, 0);
+		int next_index = (current_index + 1) % total_values;
+		PlayerPrefs.SetInt (key, next_index);
+		return (next_index);
 	}
 	
 	public static int Increment_Pref (string key, int increment)
 	{
-		int num = Get_Pref (key, 0) + increment;
-		PlayerPrefs.SetInt (key, num);
-		return (num);
+		int new_value = Get_Pref (key, 0) + increment;
+		PlayerPrefs.SetInt (key, new_value);
+		return (new_value);
 	}
 	
 	public static string Add_Commas_To_Number (int amount)
 	{
 		string text = amount.ToString ();
-		int num = text.Length;
-		int num2 = 3;
+		int original_length = text.Length;
+		int digits_to_right = 3;
 		int i = 0;
 		// Inserts a comma every three digits from the right, so 1234567 becomes "1,234,567".
-		while (num > num2) {
-			int num3 = (num2 + i);
-			text = text.Substring (0, text.Length - num3) + "," + text.Substring (text.Length - num3, num3);
-			num2 += 3;
+		while (original_length > digits_to_right) {
+			int chars_to_right = (digits_to_right + i);
+			text = text.Substring (0, text.Length - chars_to_right) + "," + text.Substring (text.Length - chars_to_right, chars_to_right);
+			digits_to_right += 3;
 			i++;
 		}
 		return (text);
@@ -114,10 +114,10 @@ public class sTools : MonoBehaviour
 		} else {
 			// Truncates rather than rounds: 3.456 becomes "3.45", 0.05 becomes ".05", and values
 			// under 1 have no leading zero.
-			int num = (int)(amount * 100);
-			string text = num.ToString ();
-			if (num < 100) {
-				if (num < 10) {
+			int hundredths = (int)(amount * 100);
+			string text = hundredths.ToString ();
+			if (hundredths < 100) {
+				if (hundredths < 10) {
 					result = ".0" + text;
 				} else {
 					result = "." + text;
