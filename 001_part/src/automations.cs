@@ -64,15 +64,15 @@ public class Automations : MonoBehaviour
 	{
 		// Prize set counts per game type; each of 4 members gets 6 copies, so a 10-set game gets
 		// 240 additions.
-		int num = 9;
+		int collection_count = 9;
 		if (GameState.game_type == "China") {
-			num = 10;
+			collection_count = 10;
 		} else if (GameState.game_type == "Japan") {
-			num = 10;
+			collection_count = 10;
 		} else if (GameState.game_type == "Europe") {
-			num = 9;
+			collection_count = 9;
 		}
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < collection_count; i++) {
 			for (int j = 0; j < 4; j++) {
 				for (int k = 0; k < 6; k++) {
 					GameState.collections_manager_script.Add_To_Collection (i, j);
