@@ -11,9 +11,9 @@ public class Pan_Carnie : MonoBehaviour
 	private static int m_guttered_coins;
 	public virtual void OnTriggerEnter(Collider other_collider)
 	{
-		GameObject other_object = ((Component)other_collider).gameObject;
+		GameObject other_object = other_collider.gameObject;
 		Coin coin_script = (Coin)other_object.GetComponent(typeof(Coin));
-		if (((bool)coin_script))
+		if (coin_script)
 		{
 			if ((coin_script.m_coin_type != 0))
 			{
