@@ -228,7 +228,7 @@ public class Pan_Player : MonoBehaviour
             else
             {
                 this.Apply_Special_Coin_Effect(component.m_coin_type);
-                if (component.m_coin_type == 4)
+                if (component.m_coin_type == GameState.Silver_Coin_Index)
                 {
                     GameState.progression_script.Add_XP(Progression.silver_coin_xp);
                 }

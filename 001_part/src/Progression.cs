@@ -550,13 +550,13 @@ public class Progression : MonoBehaviour
     /// </summary>
     public virtual void Silver_Coin_Bonus()
     {
-        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, 4));
-        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, 4));
-        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, 4));
-        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, 4));
-        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, 4));
-        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, 4));
-        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, 4));
+        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, GameState.Silver_Coin_Index));
+        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, GameState.Silver_Coin_Index));
+        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, GameState.Silver_Coin_Index));
+        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, GameState.Silver_Coin_Index));
+        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, GameState.Silver_Coin_Index));
+        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, GameState.Silver_Coin_Index));
+        StartCoroutine(GameState.spawner_script.Convert_Random_Coin_To_Special(false, GameState.Silver_Coin_Index));
     }
 
     public virtual void Reset_Progression()
