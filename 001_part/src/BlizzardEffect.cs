@@ -58,8 +58,8 @@ public class BlizzardEffect : MonoBehaviour
 	{
 		// A larger bonus makes the speed cap more negative. For example, a bonus of 3 gives -0.1 -
 		// 0.051 = -0.151.
-		this.MAX_Z_VELOCITY = this.BASE_Z_VELOCITY - 0.017f * (float)((float)CollectionBonus.Get_Current_Blizzard_Bonus_Value());
-		((UnityEngine.Behaviour)this.m_floor).enabled = true;
+		this.MAX_Z_VELOCITY = this.BASE_Z_VELOCITY - 0.017f * (float)CollectionBonus.Get_Current_Blizzard_Bonus_Value();
+		this.m_floor.enabled = true;
 		this.enabled = true;
 		// During the wind phase a restart only resets the timer, which gives another full 5
 		// seconds. During build-up the call does nothing. Otherwise the build-up begins.
@@ -82,19 +82,18 @@ public class BlizzardEffect : MonoBehaviour
 		this.FX_BLIZZARD_WIND.emit = false;
 		this.m_blizzard_wind_phase = false;
 		this.m_blizzard_build_up_phase = false;
-		GameObject[] coins;
 		int i = 0;
-		GameObject[] array = coins = this.m_coins;
-		for (int length = ((System.Array)array).Length; i < length; i++)
+		GameObject[] coins = this.m_coins;
+		for (int length = coins.Length; i < length; i++)
 		{
 			// Spawned coins may already be destroyed. Clearing the tag makes the survivors
 			// ordinary coins again.
-			if (((UnityEngine.Object)coins[i]))
+			if (coins[i])
 			{
 				coins[i].tag = "Untagged";
 			}
 		}
-		((UnityEngine.Behaviour)this.m_floor).enabled = false;
+		this.m_floor.enabled = false;
 		this.enabled = false;
 	}
 
@@ -130,14 +129,13 @@ public class BlizzardEffect : MonoBehaviour
 	{
 		// Coins spawn at a fixed point with a random x offset between -0.5 and 0.5, turned to 90
 		// degrees about y.
-		GameObject gameObject = GameState.spawner_script.Spawn_Coin(new Vector3(x_position, 0.8374389f, 1.819697f), default(Quaternion));
-		int num = 90;
-		Vector3 eulerAngles = gameObject.transform.eulerAngles;
-		eulerAngles.y = (float)num;
-		gameObject.transform.eulerAngles = eulerAngles;
+		GameObject coin = GameState.spawner_script.Spawn_Coin(new Vector3(x_position, 0.8374389f, 1.819697f), default(Quaternion));
+		Vector3 eulerAngles = coin.transform.eulerAngles;
+		eulerAngles.y = 90f;
+		coin.transform.eulerAngles = eulerAngles;
 		// This tag selects the looser Blizzard Coin speed cap in Apply_Blizzard_Force.
-		gameObject.tag = "Blizzard Coin";
-		return gameObject;
+		coin.tag = "Blizzard Coin";
+		return coin;
 	}
 
 	public virtual void FixedUpdate()
@@ -157,64 +155,64 @@ public class BlizzardEffect : MonoBehaviour
 			return;
 		}
 		// Every coin list and the trinkets are pushed. Destroyed entries are skipped.
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(GameState.spawner_script.m_gold_coins_in_game);
-		while (enumerator.MoveNext())
+		IEnumerator gold_coin_enumerator = UnityRuntimeServices.GetEnumerator(GameState.spawner_script.m_gold_coins_in_game);
+		while (gold_coin_enumerator.MoveNext())
 		{
-			object obj = enumerator.Current;
-			if (!(obj is GameObject))
+			object gold_coin_entry = gold_coin_enumerator.Current;
+			if (!(gold_coin_entry is GameObject))
 			{
-				obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject));
+				gold_coin_entry = Boo.Lang.Runtime.RuntimeServices.Coerce(gold_coin_entry, typeof(GameObject));
 			}
-			GameObject gameObject = (GameObject)obj;
-			if (((UnityEngine.Object)gameObject))
+			GameObject gold_coin = (GameObject)gold_coin_entry;
+			if (gold_coin)
 			{
-				this.Apply_Blizzard_Force(gameObject);
-				UnityRuntimeServices.Update(enumerator, gameObject);
+				this.Apply_Blizzard_Force(gold_coin);
+				UnityRuntimeServices.Update(gold_coin_enumerator, gold_coin);
 			}
 		}
-		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(GameState.spawner_script.m_gold_coins_using_box_in_game);
-		while (enumerator2.MoveNext())
+		IEnumerator box_gold_coin_enumerator = UnityRuntimeServices.GetEnumerator(GameState.spawner_script.m_gold_coins_using_box_in_game);
+		while (box_gold_coin_enumerator.MoveNext())
 		{
-			object obj2 = enumerator2.Current;
-			if (!(obj2 is GameObject))
+			object box_gold_coin_entry = box_gold_coin_enumerator.Current;
+			if (!(box_gold_coin_entry is GameObject))
 			{
-				obj2 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj2, typeof(GameObject));
+				box_gold_coin_entry = Boo.Lang.Runtime.RuntimeServices.Coerce(box_gold_coin_entry, typeof(GameObject));
 			}
-			GameObject gameObject2 = (GameObject)obj2;
-			if (((UnityEngine.Object)gameObject2))
+			GameObject box_gold_coin = (GameObject)box_gold_coin_entry;
+			if (box_gold_coin)
 			{
-				this.Apply_Blizzard_Force(gameObject2);
-				UnityRuntimeServices.Update(enumerator2, gameObject2);
+				this.Apply_Blizzard_Force(box_gold_coin);
+				UnityRuntimeServices.Update(box_gold_coin_enumerator, box_gold_coin);
 			}
 		}
-		IEnumerator enumerator3 = UnityRuntimeServices.GetEnumerator(GameState.spawner_script.m_special_coins_in_game);
-		while (enumerator3.MoveNext())
+		IEnumerator special_coin_enumerator = UnityRuntimeServices.GetEnumerator(GameState.spawner_script.m_special_coins_in_game);
+		while (special_coin_enumerator.MoveNext())
 		{
-			object obj3 = enumerator3.Current;
-			if (!(obj3 is GameObject))
+			object special_coin_entry = special_coin_enumerator.Current;
+			if (!(special_coin_entry is GameObject))
 			{
-				obj3 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj3, typeof(GameObject));
+				special_coin_entry = Boo.Lang.Runtime.RuntimeServices.Coerce(special_coin_entry, typeof(GameObject));
 			}
-			GameObject gameObject3 = (GameObject)obj3;
-			if (((UnityEngine.Object)gameObject3))
+			GameObject special_coin = (GameObject)special_coin_entry;
+			if (special_coin)
 			{
-				this.Apply_Blizzard_Force(gameObject3);
-				UnityRuntimeServices.Update(enumerator3, gameObject3);
+				this.Apply_Blizzard_Force(special_coin);
+				UnityRuntimeServices.Update(special_coin_enumerator, special_coin);
 			}
 		}
-		IEnumerator enumerator4 = UnityRuntimeServices.GetEnumerator(GameState.collections_manager_script.a_obj_trinkets_in_play_area);
-		while (enumerator4.MoveNext())
+		IEnumerator trinket_enumerator = UnityRuntimeServices.GetEnumerator(GameState.collections_manager_script.a_obj_trinkets_in_play_area);
+		while (trinket_enumerator.MoveNext())
 		{
-			object obj4 = enumerator4.Current;
-			if (!(obj4 is GameObject))
+			object trinket_entry = trinket_enumerator.Current;
+			if (!(trinket_entry is GameObject))
 			{
-				obj4 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj4, typeof(GameObject));
+				trinket_entry = Boo.Lang.Runtime.RuntimeServices.Coerce(trinket_entry, typeof(GameObject));
 			}
-			GameObject gameObject4 = (GameObject)obj4;
-			if (((UnityEngine.Object)gameObject4))
+			GameObject trinket = (GameObject)trinket_entry;
+			if (trinket)
 			{
-				this.Apply_Blizzard_Force(gameObject4);
-				UnityRuntimeServices.Update(enumerator4, gameObject4);
+				this.Apply_Blizzard_Force(trinket);
+				UnityRuntimeServices.Update(trinket_enumerator, trinket);
 			}
 		}
 	}
@@ -233,9 +231,9 @@ public class BlizzardEffect : MonoBehaviour
 			return;
 		}
 		// Coins lying flat are left alone. Non-coins and tilted coins are pushed.
-		if (!((UnityEngine.Object)coin) || (((UnityEngine.Object)coin) && !coin.Is_Lying_Flat()))
+		if (!coin || (coin && !coin.Is_Lying_Flat()))
 		{
-			if (((UnityEngine.Component)rigidbody).gameObject.tag == "Trinket")
+			if (rigidbody.gameObject.tag == "Trinket")
 			{
 				// Trinkets are held between MAX_Z_VELOCITY - 0.3 and -0.05. With a cap of -0.1
 				// that range is -0.4 to -0.05.
@@ -248,29 +246,29 @@ public class BlizzardEffect : MonoBehaviour
 				}
 				if (rigidbody.velocity.z > this.MIN_TRINKET_Z_VELOCITY)
 				{
-					Vector3 velocity2 = rigidbody.velocity;
-					velocity2.z = this.MIN_TRINKET_Z_VELOCITY;
-					rigidbody.velocity = velocity2;
+					Vector3 velocity = rigidbody.velocity;
+					velocity.z = this.MIN_TRINKET_Z_VELOCITY;
+					rigidbody.velocity = velocity;
 					return;
 				}
 			}
-			else if (((UnityEngine.Component)rigidbody).gameObject.tag == "Blizzard Coin")
+			else if (rigidbody.gameObject.tag == "Blizzard Coin")
 			{
 				// Blizzard coins may go 0.8 faster than the cap, for example -0.9 with a cap of
 				// -0.1.
 				if (rigidbody.velocity.z < this.MAX_Z_VELOCITY - 0.8f)
 				{
-					Vector3 velocity3 = rigidbody.velocity;
-					velocity3.z = this.MAX_Z_VELOCITY - 0.8f;
-					rigidbody.velocity = velocity3;
+					Vector3 velocity = rigidbody.velocity;
+					velocity.z = this.MAX_Z_VELOCITY - 0.8f;
+					rigidbody.velocity = velocity;
 					return;
 				}
 			}
 			else if (rigidbody.velocity.z < this.MAX_Z_VELOCITY)
 			{
-				Vector3 velocity4 = rigidbody.velocity;
-				velocity4.z = this.MAX_Z_VELOCITY;
-				rigidbody.velocity = velocity4;
+				Vector3 velocity = rigidbody.velocity;
+				velocity.z = this.MAX_Z_VELOCITY;
+				rigidbody.velocity = velocity;
 				return;
 			}
 			// A force of -22 is added each physics step, but only when no clamp was applied on
