@@ -81,7 +81,7 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 		// index later picks from AD_URLS, so both arrays must line up and AD_URLS must be at least
 		// as long.
 		m_ad_url_index = UnityEngine.Random.Range(0, AD_TEXTURES.Length);
-		MAT_AD_MATERIAL.mainTexture = (Texture)AD_TEXTURES[m_ad_url_index];
+		MAT_AD_MATERIAL.mainTexture = AD_TEXTURES[m_ad_url_index];
 		// A high render queue draws the ad material after the ordinary scene geometry.
 		MAT_AD_MATERIAL.renderQueue = 13000;
 	}
@@ -179,13 +179,13 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 	public virtual void Update()
 	{
 		// The tapping on the machine is forwarded every frame, before any button handling.
-		if (((bool)GameState.game_script))
+		if (GameState.game_script)
 		{
 			GameState.game_script.Game_Script_Tapping();
 		}
 		else
 		{
-			Debug.LogError(((("The game script var is not initialized for some reason." + "")) + ""));
+			Debug.LogError("The game script var is not initialized for some reason.");
 		}
 		if ((InputTools.Get_Touch_Count() > 0))
 		{
@@ -195,14 +195,14 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 			{
 				touch = Input.GetTouch(0);
 			}
-			Ray ray = Camera.main.ScreenPointToRay((Vector2)InputTools.Get_Position(touch));
+			Ray ray = Camera.main.ScreenPointToRay(InputTools.Get_Position(touch));
 			RaycastHit hit = default(RaycastHit);
 			if (InputTools.Phase_is_Began(touch))
 			{
 				if (InputTools.Raycast_Hit_Something(touch))
 				{
-					m_down_button = (GameObject)InputTools.hit_object;
-					Button_Down((GameObject)InputTools.hit_object);
+					m_down_button = InputTools.hit_object;
+					Button_Down(InputTools.hit_object);
 				}
 				else
 				{
@@ -217,18 +217,18 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 					{
 						// Released on the pressed object, so it counts as a click. Released
 						// elsewhere, the press is cancelled.
-						if ((InputTools.hit_object == (UnityEngine.Object)m_down_button))
+						if ((InputTools.hit_object == m_down_button))
 						{
-							Button_Up((GameObject)InputTools.hit_object);
+							Button_Up(InputTools.hit_object);
 						}
 						else
 						{
-							Button_Cancel((GameObject)m_down_button);
+							Button_Cancel(m_down_button);
 						}
 					}
 					else
 					{
-						Button_Cancel((GameObject)m_down_button);
+						Button_Cancel(m_down_button);
 					}
 				}
 				else
@@ -237,18 +237,18 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 					{
 						// Dragging off the pressed button cancels it once. Dragging back on
 						// presses it again.
-						if ((InputTools.hit_object != (UnityEngine.Object)m_down_button))
+						if ((InputTools.hit_object != m_down_button))
 						{
 							if ((!(m_original_button_cancelled)))
 							{
-								Button_Cancel((GameObject)m_down_button);
+								Button_Cancel(m_down_button);
 							}
 						}
 						else
 						{
 							if (m_original_button_cancelled)
 							{
-								Button_Down((GameObject)InputTools.hit_object);
+								Button_Down(InputTools.hit_object);
 							}
 						}
 					}
@@ -323,7 +323,7 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 		bool needs_tracking = true;
 		// The prize buttons sit in a chain of their own. They also fall through to the final else
 		// below, so they are never tracked.
-		if ((touched_object == (UnityEngine.Object)OBJ_B_PRIZES))
+		if ((touched_object == OBJ_B_PRIZES))
 		{
 			GameState.collections_manager_script.enabled = true;
 			GameState.collections_manager_script.Set_Collectable_Counts_Display();
@@ -331,25 +331,25 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 		}
 		else
 		{
-			if ((touched_object == (UnityEngine.Object)PRIZE_COLLECTION_BACK_BUTTON))
+			if ((touched_object == PRIZE_COLLECTION_BACK_BUTTON))
 			{
 				GameState.collections_manager_script.enabled = false;
 				set_camera_to_machine();
 			}
 		}
-		if ((touched_object == (UnityEngine.Object)BUTTON_MENU))
+		if ((touched_object == BUTTON_MENU))
 		{
 			set_camera_to_options_menu();
 		}
 		else
 		{
-			if ((touched_object == (UnityEngine.Object)BUTTON_MENU_RESUME_GAME))
+			if ((touched_object == BUTTON_MENU_RESUME_GAME))
 			{
 				set_camera_to_machine();
 			}
 			else
 			{
-				if ((touched_object == (UnityEngine.Object)OBJ_B_MORE_GAME))
+				if ((touched_object == OBJ_B_MORE_GAME))
 				{
 					if (NetworkStateManager.isConnected)
 					{
@@ -362,7 +362,7 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 				}
 				else
 				{
-					if ((touched_object == (UnityEngine.Object)OBJ_B_QUIT_YES))
+					if ((touched_object == OBJ_B_QUIT_YES))
 					{
 						set_camera_to_machine();
 						// The screen returns to the machine before quitting is handed to AdSystem.
@@ -370,13 +370,13 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 					}
 					else
 					{
-						if ((touched_object == (UnityEngine.Object)OBJ_B_QUIT_NO))
+						if ((touched_object == OBJ_B_QUIT_NO))
 						{
 							set_camera_to_machine();
 						}
 						else
 						{
-							if ((touched_object == (UnityEngine.Object)OBJ_B_IAP_OPEN_SHOP))
+							if ((touched_object == OBJ_B_IAP_OPEN_SHOP))
 							{
 								if (NetworkStateManager.isConnected)
 								{
@@ -469,13 +469,13 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 												}
 												else
 												{
-													if ((touched_object == (UnityEngine.Object)OBJ_B_IAP_BACK))
+													if ((touched_object == OBJ_B_IAP_BACK))
 													{
 														set_camera_to_machine();
 													}
 													else
 													{
-														if ((touched_object == (UnityEngine.Object)OBJ_AD_SPACE))
+														if ((touched_object == OBJ_AD_SPACE))
 														{
 															if (NetworkStateManager.isConnected)
 															{
@@ -491,7 +491,7 @@ public class InGameUserInterfaceBehavior : MonoBehaviour
 														}
 														else
 														{
-															if ((touched_object == (UnityEngine.Object)OBJ_B_FREE_COINS))
+															if ((touched_object == OBJ_B_FREE_COINS))
 															{
 																if (Platforms.IsAmazonUnlocked)
 																{
