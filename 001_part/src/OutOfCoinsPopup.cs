@@ -45,11 +45,11 @@ public class OutOfCoinsPopup : MonoBehaviour
 		// The queue order puts the background under the popup panel, and the panel under the
 		// timer.
 		OBJ_BACKGROUND.renderer.material.renderQueue = (10014);
-		if (((bool)OBJ_POPUP_OPAQUE))
+		if (OBJ_POPUP_OPAQUE)
 		{
 			OBJ_POPUP_OPAQUE.renderer.material.renderQueue = (10015);
 		}
-		if (((bool)OBJ_POPUP_TRANSPARENT))
+		if (OBJ_POPUP_TRANSPARENT)
 		{
 			OBJ_POPUP_TRANSPARENT.renderer.material.renderQueue = (10015);
 		}
@@ -140,11 +140,11 @@ public class OutOfCoinsPopup : MonoBehaviour
 	public virtual void Activate_Objects(bool activate)
 	{
 		OBJ_BACKGROUND.gameObject.SetActive(activate);
-		if (((bool)OBJ_POPUP_OPAQUE))
+		if (OBJ_POPUP_OPAQUE)
 		{
 			OBJ_POPUP_OPAQUE.gameObject.SetActive(activate);
 		}
-		if (((bool)OBJ_POPUP_TRANSPARENT))
+		if (OBJ_POPUP_TRANSPARENT)
 		{
 			OBJ_POPUP_TRANSPARENT.gameObject.SetActive(activate);
 		}
@@ -212,8 +212,8 @@ public class OutOfCoinsPopup : MonoBehaviour
 			{
 				if (InputTools.Raycast_Hit_Something(touch))
 				{
-					m_down_button = (GameObject)InputTools.hit_object;
-					Button_Down((GameObject)InputTools.hit_object);
+					m_down_button = InputTools.hit_object;
+					Button_Down(InputTools.hit_object);
 				}
 			}
 			else
@@ -224,14 +224,14 @@ public class OutOfCoinsPopup : MonoBehaviour
 					{
 						// This popup's Button_Down only clears the cancelled flag, so calling it
 						// on every hit has no visual effect.
-						Button_Down((GameObject)InputTools.hit_object);
-						if ((InputTools.hit_object == (UnityEngine.Object)m_down_button))
+						Button_Down(InputTools.hit_object);
+						if ((InputTools.hit_object == m_down_button))
 						{
-							Button_Up((GameObject)InputTools.hit_object);
+							Button_Up(InputTools.hit_object);
 						}
 						else
 						{
-							Button_Cancel((GameObject)m_down_button);
+							Button_Cancel(m_down_button);
 						}
 					}
 				}
@@ -239,19 +239,19 @@ public class OutOfCoinsPopup : MonoBehaviour
 				{
 					if (InputTools.Raycast_Hit_Something(touch))
 					{
-						Button_Down((GameObject)InputTools.hit_object);
-						if ((InputTools.hit_object != (UnityEngine.Object)m_down_button))
+						Button_Down(InputTools.hit_object);
+						if ((InputTools.hit_object != m_down_button))
 						{
 							if ((!(m_original_button_cancelled)))
 							{
-								Button_Cancel((GameObject)m_down_button);
+								Button_Cancel(m_down_button);
 							}
 						}
 						else
 						{
 							if (m_original_button_cancelled)
 							{
-								Button_Down((GameObject)InputTools.hit_object);
+								Button_Down(InputTools.hit_object);
 							}
 						}
 					}
@@ -266,19 +266,19 @@ public class OutOfCoinsPopup : MonoBehaviour
 	public virtual void Button_Up(GameObject touched_object)
 	{
 		Button_Cancel(touched_object);
-		if ((touched_object == (UnityEngine.Object)OBJ_B_FREE))
+		if ((touched_object == OBJ_B_FREE))
 		{
 			Pressed_Free_Button();
 		}
 		else
 		{
-			if ((touched_object == (UnityEngine.Object)OBJ_B_BUY))
+			if ((touched_object == OBJ_B_BUY))
 			{
 				Pressed_Buy_Button();
 			}
 			else
 			{
-				if ((touched_object == (UnityEngine.Object)OBJ_B_CLOSE))
+				if ((touched_object == OBJ_B_CLOSE))
 				{
 					Pressed_Close_Button();
 				}
