@@ -288,7 +288,7 @@ public class GameSelectionGameModelRotatorBehavior : MonoBehaviour
 		// Half the yaw minus 45, so a model scales from 0.6 (sin 0) up to 2.6 (sin 1) as the ring
 		// turns.
 		float angle = transform.localEulerAngles.y * 0.5f - 45;
-		float scale = (Mathf.Abs(Mathf.Sin(angle * 0.017453292f))+ MINIMUM_SCALE_SIZE) * SCALE_MULTIPLIER;
+		float scale = (Mathf.Abs(Mathf.Sin(angle * Mathf.Deg2Rad))+ MINIMUM_SCALE_SIZE) * SCALE_MULTIPLIER;
 		
 		foreach( GameObject obj in gameSceneModels )
 		{
@@ -298,7 +298,7 @@ public class GameSelectionGameModelRotatorBehavior : MonoBehaviour
 			angle += 360 / gameSceneModels.Length;
 			angle = (angle <= 180) ? angle : angle - 180;
 			
-			scale = (Mathf.Abs(Mathf.Sin(angle * 0.017453292f))+ MINIMUM_SCALE_SIZE) * SCALE_MULTIPLIER;
+			scale = (Mathf.Abs(Mathf.Sin(angle * Mathf.Deg2Rad))+ MINIMUM_SCALE_SIZE) * SCALE_MULTIPLIER;
 		}
 	}
 }
