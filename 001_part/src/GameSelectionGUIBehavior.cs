@@ -95,10 +95,10 @@ public class GameSelectionGUIBehavior : MonoBehaviour {
         }
         // Reuses the instance from an earlier scene if one exists. Otherwise the prefab is
         // created; its clone gets the name being searched for.
-        GameObject gameSelectinoObject = GameObject.Find("PersistentGameSelected(Clone)");
-        if(!gameSelectinoObject) 
-            gameSelectinoObject = (GameObject)Instantiate(GAMESELECTED_PREFAB);
-        gameselected = ((PersistentGameSelected)gameSelectinoObject.GetComponent("PersistentGameSelected"));
+        GameObject gameSelectedObject = GameObject.Find("PersistentGameSelected(Clone)");
+        if(!gameSelectedObject) 
+            gameSelectedObject = (GameObject)Instantiate(GAMESELECTED_PREFAB);
+        gameselected = ((PersistentGameSelected)gameSelectedObject.GetComponent("PersistentGameSelected"));
         if (!gameselected)
             Debug.Log("Could not find PersistentGameSelected");
 
@@ -273,7 +273,7 @@ public class GameSelectionGUIBehavior : MonoBehaviour {
 		// The in-game UI listener is detached before the scene change so that it is not invoked
 		// after the scene unloads.
 		if(GameState.ingameui_script)
-			ScreenManager.on_screen_change_event -= ((InGameUserInterfaceBehavior)GameState.ingameui_script).on_screen_change_event;
+			ScreenManager.on_screen_change_event -= GameState.ingameui_script.on_screen_change_event;
 
         // The persistent object carries the chosen machine across the scene load.
         gameselected.game_selected = closestGameModelGameType;
