@@ -20,9 +20,9 @@ public class ObjectMassChanger : MonoBehaviour
 	{
 		// A mass of zero is taken to mean the field was left unset. It is only logged, and the
 		// changer keeps running with zero.
-		if (this.m_new_mass_of_objects_entering_cube == (float)0)
+		if (this.m_new_mass_of_objects_entering_cube == 0f)
 		{
-			Debug.LogError(RuntimeServices.op_Addition("m_new_mass_of_objects_entering_cube not set on ", ((UnityEngine.Object)base.gameObject).name));
+			Debug.LogError("m_new_mass_of_objects_entering_cube not set on " + base.gameObject.name);
 		}
 		// The changer only stays active when ABVariables.use_mass_changers is 1. Otherwise the
 		// whole object is switched off.
@@ -36,7 +36,7 @@ public class ObjectMassChanger : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (((UnityEngine.Object)other.rigidbody))
+		if (other.rigidbody)
 		{
 			// The first cube sets the mass to its value whether it is heavier or lighter. Later
 			// cubes only lower the mass and never raise it.
