@@ -79,11 +79,11 @@ public class InputTools : MonoBehaviour
 		// was.
 		if ((!(raycast_hit_something)))
 		{
-			Ray ray = Camera.main.ScreenPointToRay((Vector2)Get_Position(touch));
+			Ray ray = Camera.main.ScreenPointToRay(Get_Position(touch));
 			// Only colliders within 100 units of the camera count.
 			if (Physics.Raycast(ray, out hit, 100))
 			{
-				hit_object = ((Component)hit.collider).gameObject;
+				hit_object = hit.collider.gameObject;
 				return true;
 			}
 			else
