@@ -60,10 +60,10 @@ public class OptionsMenuPopupBehavior : MonoBehaviour
 
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.Find("PersistentGameSelected(Clone)");
-		if (((UnityEngine.Object)gameObject))
+		GameObject game_selected_go = GameObject.Find("PersistentGameSelected(Clone)");
+		if (game_selected_go)
 		{
-			this.m_persistent_game_selected = (PersistentGameSelected)gameObject.GetComponent("PersistentGameSelected");
+			this.m_persistent_game_selected = (PersistentGameSelected)game_selected_go.GetComponent("PersistentGameSelected");
 		}
 		else
 		{
@@ -139,11 +139,11 @@ public class OptionsMenuPopupBehavior : MonoBehaviour
 
 	private void do_change_game_button_action()
 	{
-		if (((UnityEngine.Object)GameState.ingameui_script))
+		if (GameState.ingameui_script)
 		{
 			// Unsubscribe before the level changes so the screen event no longer calls into the
 			// in-game UI.
-			ScreenManager.on_screen_change_event -= new Action<ScreenManager.ScreenType,ScreenManager.ScreenType>(((InGameUserInterfaceBehavior)GameState.ingameui_script).on_screen_change_event);
+			ScreenManager.on_screen_change_event -= new Action<ScreenManager.ScreenType,ScreenManager.ScreenType>(GameState.ingameui_script.on_screen_change_event);
 		}
 		// The interstitial is skipped once the IAB_no_ads preference is set to a nonzero value. A
 		// missing key counts as 0.
