@@ -84,7 +84,7 @@ public class AdSystemForSeasons : MonoBehaviour
 		// The resume interstitial is shown only when GameState.should_show_game_launch allows it.
 		if (GameState.should_show_game_launch())
 		{
-			AdSystem.show_interstitial("default");
+			AdSystem.show_interstitial(AdSystemForSeasons.DEFAULT_INTERSTITIAL);
 		}
 	}
 
