@@ -129,20 +129,19 @@ public class CyleBexJavascriptProxy : MonoBehaviour
 	/// </summary>
 	private void calculate_regen (MaxRegenNotification notification) 
 	{
-		CyleBexJavascriptProxy instance = this;
 		string game_type = sTools.Get_Pref ("last_game_played", "Christmas");
-		string value = sTools.Get_Pref ("previous_last_game_played", "Valentines");
-		if (instance.schedule_regen_notification (game_type, notification)) {
+		string previous_game_type = sTools.Get_Pref ("previous_last_game_played", "Valentines");
+		if (schedule_regen_notification (game_type, notification)) {
 			return;
 		}
-		if (instance.schedule_regen_notification (value, notification)) {
+		if (schedule_regen_notification (previous_game_type, notification)) {
 			return;
 		}
 		for (int i = 0; i < GameState.game_types.Length; i++) {
-			if (GameState.game_types[i] == game_type || GameState.game_types[i] == value) {
+			if (GameState.game_types[i] == game_type || GameState.game_types[i] == previous_game_type) {
 				continue;
 			}
-			instance.schedule_regen_notification (GameState.game_types[i], notification);
+			schedule_regen_notification (GameState.game_types[i], notification);
 			return;
 		}
 	}
@@ -155,37 +154,36 @@ public class CyleBexJavascriptProxy : MonoBehaviour
 		}
 		// Projected coins are the offline regen gain plus the saved total, which defaults to 40
 		// when no total is saved.
-		int num = GameState.calculate_coins_gained_from_regen_rate (game_type) + sTools.Get_Pref (game_type + "_total_coins", 40);
-		int num2 = CollectionBonus.get_coin_regen_limit (game_type);
-		int num3 = num2 - num;
-		if (num3 <= 0) {
+		int projected_coins = GameState.calculate_coins_gained_from_regen_rate (game_type) + sTools.Get_Pref (game_type + "_total_coins", 40);
+		int regen_limit = CollectionBonus.get_coin_regen_limit (game_type);
+		int missing_coins = regen_limit - projected_coins;
+		if (missing_coins <= 0) {
 			return false;
 		}
 		float offline_regen_rate = CollectionBonus.get_offline_regen_rate (game_type);
-		// Seconds until full are the missing coins times the rate, for example 30 missing at 2.0
-		// gives 60 seconds.
-		int in_seconds = (int)((float)num3 * offline_regen_rate);
-		RegenNotificationData data = new RegenNotificationData (game_type, in_seconds, num2);
+		// Minutes until full are the missing coins times the rate, for example 30 missing at 2.0
+		// gives 60 minutes.
+		int in_minutes = (int)((float)missing_coins * offline_regen_rate);
+		RegenNotificationData data = new RegenNotificationData (game_type, in_minutes, regen_limit);
 		notification.set_regen_data (data);
 		return true;
 	}
 	
 	private void calculate_half_regen (HalfRegenNotification notification)
 	{
-		CyleBexJavascriptProxy instance = this;
 		string game_type = sTools.Get_Pref ("last_game_played", "Christmas");
-		string value = sTools.Get_Pref ("previous_last_game_played", "Valentines");
-		if (instance.schedule_half_regen_notification (game_type, notification)) {
+		string previous_game_type = sTools.Get_Pref ("previous_last_game_played", "Valentines");
+		if (schedule_half_regen_notification (game_type, notification)) {
 			return;
 		}
-		if (instance.schedule_half_regen_notification (value, notification)) {
+		if (schedule_half_regen_notification (previous_game_type, notification)) {
 			return;
 		}
 		for (int i = 0; i < GameState.game_types.Length; i++) {
-			if (GameState.game_types[i] == game_type || GameState.game_types[i] == value) {
+			if (GameState.game_types[i] == game_type || GameState.game_types[i] == previous_game_type) {
 				continue;
 			}
-			instance.schedule_half_regen_notification (GameState.game_types[i], notification);
+			schedule_half_regen_notification (GameState.game_types[i], notification);
 			return;
 		}
 	}
@@ -195,16 +193,16 @@ public class CyleBexJavascriptProxy : MonoBehaviour
 		if (game_type != "Christmas" && !PlayerPrefs.HasKey (game_type + "_machine_unlocked")) {
 			return false;
 		}
-		int i = 20;
-		int num = GameState.calculate_coins_gained_from_regen_rate (game_type) + sTools.Get_Pref (game_type + "_total_coins", 40);
+		int target_coins = 20;
+		int projected_coins = GameState.calculate_coins_gained_from_regen_rate (game_type) + sTools.Get_Pref (game_type + "_total_coins", 40);
 		// Only fires when 4 or fewer coins are projected; the time is how long it takes to refill
 		// to 20.
-		if (num > 4) {
+		if (projected_coins > 4) {
 			return false;
 		}
 		float offline_regen_rate = CollectionBonus.get_offline_regen_rate (game_type);
-		int in_seconds = (int)((float)(i - num) * offline_regen_rate);
-		RegenNotificationData data = new RegenNotificationData (game_type, in_seconds, i);
+		int in_minutes = (int)((float)(target_coins - projected_coins) * offline_regen_rate);
+		RegenNotificationData data = new RegenNotificationData (game_type, in_minutes, target_coins);
 		notification.set_regen_data (data);
 		return true;
 	}	
