@@ -52,27 +52,27 @@ public class ChristmasMigration : MonoBehaviour
 		ChristmasMigration.Migrate_Christmas_Key ("got_prize_once");
 		ChristmasMigration.Migrate_Christmas_Key ("total_coins");
 		ChristmasMigration.Migrate_Christmas_Key ("current_xp");
-		int num;
+		int special_coins_saved;
 		int i;
 		if (PlayerPrefs.HasKey ("sp_coins_saved")) {
 			// The count is read before its own key is migrated and deleted, because the loop below
 			// needs it.
-			num = sTools.Get_Pref ("sp_coins_saved", 0);
+			special_coins_saved = sTools.Get_Pref ("sp_coins_saved", 0);
 			ChristmasMigration.Migrate_Christmas_Key ("sp_coins_saved");
 			i = 0;
-			while (i < num) {
+			while (i < special_coins_saved) {
 				ChristmasMigration.Migrate_Christmas_Key ("s_sp_coin_type" + i);
 				ChristmasMigration.Migrate_Christmas_Key ("s_sp_coin_x" + i);
 				ChristmasMigration.Migrate_Christmas_Key ("s_sp_coin_z" + i);
 				i++;
 			}
 		}
-		int num2;
+		int trinkets_saved;
 		if (PlayerPrefs.HasKey ("trinks_saved")) {
-			num2 = sTools.Get_Pref ("trinks_saved", 0);
+			trinkets_saved = sTools.Get_Pref ("trinks_saved", 0);
 			ChristmasMigration.Migrate_Christmas_Key ("trinks_saved");
 			i = 0;
-			while (i < num2) {	
+			while (i < trinkets_saved) {	
 				ChristmasMigration.Migrate_Christmas_Key ("s_trink_set" + i);
 				ChristmasMigration.Migrate_Christmas_Key ("s_trink_member" + i);
 				ChristmasMigration.Migrate_Christmas_Key ("s_trink_pos_x" + i);
@@ -85,13 +85,13 @@ public class ChristmasMigration : MonoBehaviour
 			}
 		}
 		
-		int num3 = 9;
-		int num4 = 4;
+		int collection_count = 9;
+		int collection_size = 4;
 		i = 0;
-		while (i < num3 * num4) {
+		while (i < collection_count * collection_size) {
 			// Key layout is "collectable" + set + member, for example i = 9 gives "collectable21"
 			// with 4 members per set.
-			string key = "collectable" + i / num4 + string.Empty + i % num4;
+			string key = "collectable" + i / collection_size + string.Empty + i % collection_size;
 			ChristmasMigration.Migrate_Christmas_Key (key);
 			i++;
 		}		
