@@ -38,9 +38,9 @@ public class Tapjoy : MonoBehaviour
 			// A machine with no saved total is skipped, so coins for a machine never played are
 			// dropped rather than creating the key.
 			if (PlayerPrefs.HasKey (key + "_total_coins")) {
-				int num2 = PlayerPrefs.GetInt (key + "_total_coins");
-				num2 += points;
-				PlayerPrefs.SetInt (key + "_total_coins", num2);
+				int total_coins = PlayerPrefs.GetInt (key + "_total_coins");
+				total_coins += points;
+				PlayerPrefs.SetInt (key + "_total_coins", total_coins);
 			}
 		}
 		if (GameState.sound_script != null) {
