@@ -44,8 +44,7 @@ public class TutorialPopup : MonoBehaviour
 	{
 		// c selects the tip kind, where -1 is single drop, 3 is triple coin and 4 is coin attack.
 		// n only matters for the single drop kind.
-		int x = c;
-		if (x == -1)
+		if (c == -1)
 		{
 			if (m_got_single_drop_tip_once == 0)
 			{
@@ -78,7 +77,7 @@ public class TutorialPopup : MonoBehaviour
 		}
 		else
 		{
-			if (x == 3)
+			if (c == 3)
 			{
 				if (m_got_triple_coin_once == 0)
 				{
@@ -91,7 +90,7 @@ public class TutorialPopup : MonoBehaviour
 			}
 			else
 			{
-				if (x == 4)
+				if (c == 4)
 				{
 					if (m_got_coin_attack_once == 0)
 					{
