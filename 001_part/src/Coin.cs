@@ -144,7 +144,7 @@ public class Coin
     }
 
     public virtual bool Is_Silver_Coin () {
-        return m_coin_type == 4;
+        return m_coin_type == GameState.Silver_Coin_Index;
     }
 
     public virtual bool Is_Red_Coin () {
