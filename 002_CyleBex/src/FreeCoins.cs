@@ -160,16 +160,15 @@ public class FreeCoins : MonoBehaviour
 	/// <summary>
 	/// The type string is computed but not used after the switch.
 	/// </summary>
-	void tapjoy_view_opened(TapjoyViewType obj)
+	void tapjoy_view_opened(TapjoyViewType view_type)
 	{
 		if (s_supress_input_offer_wall != null)
 		{
 			s_supress_input_offer_wall(true);
 		}
 
-		TapjoyViewType tap_joy_type = obj;
 		string type = string.Empty;
-		switch (tap_joy_type)
+		switch (view_type)
 		{
 			case TapjoyViewType.FULL_SCREEN_AD:
 				type = "FullScreen";
@@ -183,16 +182,15 @@ public class FreeCoins : MonoBehaviour
 		}
 	}
 
-	void tapjoy_view_closed(TapjoyViewType obj)
+	void tapjoy_view_closed(TapjoyViewType view_type)
 	{
 		if (s_supress_input_offer_wall != null)
 		{
 			s_supress_input_offer_wall(false);
 		}
 
-		TapjoyViewType tap_joy_type = obj;
 		string type = string.Empty;
-		switch (tap_joy_type)
+		switch (view_type)
 		{
 			case TapjoyViewType.FULL_SCREEN_AD:
 				type = "FullScreen";
