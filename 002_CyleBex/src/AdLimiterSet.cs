@@ -17,7 +17,7 @@ public class AdLimiterSet
 
 	public bool should_show(AdLimiterSet global_set)
 	{
-		bool global_ok = true;
+		bool all_ok = true;
 		bool ignores_global = false;
 		foreach (AdLimiter limiter in m_list_limiters)
 		{
@@ -26,18 +26,18 @@ public class AdLimiterSet
 			if (limiter.should_ignore_global()) ignores_global = true;
 			// The loop does not stop early, so every limiter is asked, including MaxPerPeriod,
 			// which prunes its history when asked.
-			if (!limiter.should_show()) global_ok = false;	
+			if (!limiter.should_show()) all_ok = false;	
 		}
 
 		if (!ignores_global)
 		{
 		    foreach (AdLimiter limiter in global_set.m_list_limiters)
 		    {
-			    if (!limiter.should_show()) global_ok = false;	
+			    if (!limiter.should_show()) all_ok = false;	
 		    }
 		}
 		
-		return(global_ok);
+		return(all_ok);
 	}
 
 	/// <summary>
