@@ -35,12 +35,12 @@ public class MetricsJavascriptInformationConverter
 
 		public static int coin_balance { set
 		{
-			s_global_params[COIN_BALANCE_KEY] = (object)value;
+			s_global_params[COIN_BALANCE_KEY] = value;
 		} }
 
 		public static int player_level { set
 		{
-			s_global_params[PLAYER_LEVEL_KEY] = (object)value;
+			s_global_params[PLAYER_LEVEL_KEY] = value;
 			// The byte cast wraps levels above 255. For example, level 256 is sent as 0.
 			Metrics.set_global_event_level((byte)value);
 		} }

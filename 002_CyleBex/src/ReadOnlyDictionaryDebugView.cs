@@ -19,7 +19,7 @@ internal sealed class ReadOnlyDictionaryDebugView<TKey, TValue>
             throw new ArgumentNullException( "dictionary" );
         }
         
-        dict = ( IDictionary< TKey, TValue > ) dictionary;
+        dict = dictionary;
     }
     
     /// <summary>

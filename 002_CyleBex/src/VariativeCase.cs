@@ -51,7 +51,7 @@ public class VariativeCase<T>
 		}
 
 		// Check Test Exists at index
-		if (variative_cases[(int)index] == null)
+		if (variative_cases[index] == null)
 		{
 			return false;
 		}
@@ -71,7 +71,7 @@ public class VariativeCase<T>
 		for (int i = 0; i < variative_cases.Length; i++)
 		{
 			// Check Test Exists at index
-			if (!integrity_check(variative_cases[(int)i]))
+			if (!integrity_check(variative_cases[i]))
 			{
 				return false;
 			}
