@@ -17,9 +17,9 @@ public class GCAdMobBannerAndroid
         if (s_plugin == null)
         {
             // Only the class handle is disposed here; the instance it returns is kept in s_plugin.
-            using (var cls_Player = new AndroidJavaClass("com.dalratec.GCAdMobAndroid"))
+            using (var plugin_class = new AndroidJavaClass("com.dalratec.GCAdMobAndroid"))
             {
-                                s_plugin = cls_Player.CallStatic<AndroidJavaObject>("instance");
+                                s_plugin = plugin_class.CallStatic<AndroidJavaObject>("instance");
             }
         }
 
