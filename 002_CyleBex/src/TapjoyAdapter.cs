@@ -25,7 +25,7 @@ public class TapjoyAdapter : AdWrapperBase, ITapjoyEvent, IInterstitial
     /// Static so the static points_loaded callback can tell which kind of ad produced the points;
     /// starts as OFFERWALL.
     /// </summary>
-    private static TapjoyAwardType recent_award_type = 0;
+    private static TapjoyAwardType recent_award_type = TapjoyAwardType.OFFERWALL;
 
     public static event System.Action<int> OnTapjoyPointsAwardedEvent
     {
@@ -83,10 +83,10 @@ public class TapjoyAdapter : AdWrapperBase, ITapjoyEvent, IInterstitial
         TapjoyPlugin.RequestTapjoyConnect(AppIDs.TapjoyID, AppIDs.TapjoySecretKey);
 
         // If the user had been offered points before and came back to the game they will get a reward here
-        int points_check_delay_seconds = 2;
-        // Delayed by 2 seconds to collect points earned in an earlier session before the app
+        int number_of_checks = 2;
+        // Two checks, to collect points earned in an earlier session before the app
         // closed.
-        FreeCoins.start_delayed_point_check_coroutine(points_check_delay_seconds);
+        FreeCoins.start_delayed_point_check_coroutine(number_of_checks);
 
         // Paired with the unsubscribes in shutdown.
         SessionManager.OnApplicationResumeEvent += on_application_resume;
@@ -115,9 +115,9 @@ public class TapjoyAdapter : AdWrapperBase, ITapjoyEvent, IInterstitial
     void on_application_resume(bool new_session)
     {
         // If there are pending points from an interupted award.
-        int points_check_delay_seconds = 1;
+        int number_of_checks = 1;
         // Resuming can follow an award that was interrupted by leaving the app.
-        FreeCoins.start_delayed_point_check_coroutine(points_check_delay_seconds);
+        FreeCoins.start_delayed_point_check_coroutine(number_of_checks);
     }
 
     string provider_and_placement(string space)
@@ -169,10 +169,10 @@ public class TapjoyAdapter : AdWrapperBase, ITapjoyEvent, IInterstitial
     public void view_closed(TapjoyViewType type)
     {
         // If TapJoy was interrupted and the user still earned points.
-        int points_check_delay_seconds = 2;
+        int number_of_checks = 2;
         // Fires for every closed Tapjoy view, so points are rechecked even when the view was cut
         // short.
-        FreeCoins.start_delayed_point_check_coroutine(points_check_delay_seconds);
+        FreeCoins.start_delayed_point_check_coroutine(number_of_checks);
 
         // Any type other than VIDEOAD, including the default, is reported as the offer wall.
         if (recent_award_type == TapjoyAwardType.VIDEOAD)
@@ -191,7 +191,7 @@ public class TapjoyAdapter : AdWrapperBase, ITapjoyEvent, IInterstitial
     /// Hands the whole current balance to one listener and then spends it, so the same points are
     /// not awarded twice.
     /// </summary>
-    public static void points_loaded(int message)
+    public static void points_loaded(int points)
     {
         int tap_points = TapjoyPlugin.QueryTapPoints();
         // A zero or negative balance awards nothing and spends nothing.
