@@ -44,15 +44,15 @@ public static class GameHelper
 		List< string > to_destroy = new List<string>();
 		// Entries whose behaviour was destroyed compare equal to null and are purged. Keys are
 		// gathered first because a dictionary cannot be changed while it is enumerated.
-		foreach( var obj in s_instantiated_singletons )
+		foreach( var entry in s_instantiated_singletons )
 		{
-			if( obj.Value == null )
+			if( entry.Value == null )
 			{
-				to_destroy.Add( obj.Key );
+				to_destroy.Add( entry.Key );
 			}
-			else if( obj.Value.GetType() == typeof( T ) )
+			else if( entry.Value.GetType() == typeof( T ) )
 			{
-				Debug.LogError( "Duplicate Instantiation Detected! " + obj.Key );
+				Debug.LogError( "Duplicate Instantiation Detected! " + entry.Key );
 				return null;
 			}
 		}
