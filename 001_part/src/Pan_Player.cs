@@ -541,10 +541,10 @@ public class Pan_Player : MonoBehaviour
     /// </summary>
     public virtual void Apply_Special_Coin_Effect(int coin_type)
     {
-        int num = 0;
+        int coins_to_add = 0;
         if (coin_type == 1)
         {
-            num += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("blue");
+            coins_to_add += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("blue");
             GameState.game_script.Coin_Shower();
             if (GameState.game_type == "Christmas")
             {
@@ -554,7 +554,7 @@ public class Pan_Player : MonoBehaviour
         }
         else if (coin_type == 2)
         {
-            num += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("red");
+            coins_to_add += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("red");
             this.StartCoroutine_Auto(GameState.game_script.Drop_Giant_Coin());
             if (GameState.game_type == "Christmas")
             {
@@ -564,7 +564,7 @@ public class Pan_Player : MonoBehaviour
         }
         else if (coin_type == 3)
         {
-            num += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("lightblue");
+            coins_to_add += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("lightblue");
             this.StartCoroutine_Auto(GameState.game_script.Fill_Holes_Start());
             if (GameState.game_type == "Christmas")
             {
@@ -574,46 +574,46 @@ public class Pan_Player : MonoBehaviour
         }
         else if (coin_type == 4)
         {
-            num += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("silver");
-            num++;
+            coins_to_add += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("silver");
+            coins_to_add++;
             GameState.sound_script.play_menu_sfx("sell");
             this.Display_Special_Message(this.TRANS_SILVER_COIN_MESSAGE);
         }
         else if (coin_type == 5)
         {
-            num += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("gc");
+            coins_to_add += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("gc");
             GameState.sound_script.play_menu_sfx("sell");
             this.StartCoroutine_Auto(this.Gamecenter_Object_Recieved());
-            num++;
+            coins_to_add++;
         }
         else if (coin_type == 6)
         {
-            num += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("xp");
+            coins_to_add += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("xp");
             GameState.sound_script.play_menu_sfx("sell");
             this.Display_Special_Message(this.TRANS_BONUS_XP_MESSAGE);
             GameState.progression_script.Add_XP(15);
-            num++;
+            coins_to_add++;
         }
         else if (coin_type == 7)
         {
-            num += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("xp");
+            coins_to_add += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("xp");
             GameState.sound_script.play_menu_sfx("sell");
             this.Display_Special_Message(this.TRANS_BONUS_XP_MESSAGE);
             GameState.progression_script.Add_XP(30);
-            num++;
+            coins_to_add++;
         }
         else if (coin_type == 8)
         {
-            num += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("xp");
+            coins_to_add += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("xp");
             GameState.sound_script.play_menu_sfx("sell");
             this.Display_Special_Message(this.TRANS_BONUS_XP_MESSAGE);
             GameState.progression_script.Add_XP(50);
-            num++;
+            coins_to_add++;
         }
         else if (coin_type == 9)
         {
-            num += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("giant");
-            num += 4;
+            coins_to_add += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("giant");
+            coins_to_add += 4;
             GameState.sound_script.play_menu_sfx("sell");
             this.Display_Special_Message(this.TRANS_SILVER_COIN_MESSAGE);
             // A giant coin spawns a bonus trinket only when the collection gives it a positive
@@ -625,18 +625,18 @@ public class Pan_Player : MonoBehaviour
         }
         else if (coin_type == 10)
         {
-            num += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("gift");
+            coins_to_add += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("gift");
             if (GameState.game_type == "Christmas")
             {
                 GameState.sound_script.play_menu_sfx("sleigh_bells");
             }
             GameState.spawner_script.Special_Coins_Effect();
             this.Display_Special_Message(this.TRANS_GIFT_COIN_MESSAGE);
-            num++;
+            coins_to_add++;
         }
         else if (coin_type == 11)
         {
-            num += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("blizzard");
+            coins_to_add += CollectionBonus.Get_Current_Special_Coin_Value_Bonus("blizzard");
             if (GameState.game_type == "Christmas")
             {
                 GameState.sound_script.play_menu_sfx("sleigh_bells");
@@ -646,15 +646,15 @@ public class Pan_Player : MonoBehaviour
         }
         else
         {
-            num = 0;
+            coins_to_add = 0;
         }
-        if (num > 0)
+        if (coins_to_add > 0)
         {
-            this.StartCoroutine_Auto(this.Add_Coin_To_Player(num, false));
+            this.StartCoroutine_Auto(this.Add_Coin_To_Player(coins_to_add, false));
             // The pop-up shows one more than the amount added here, which accounts for the single
             // coin OnTriggerEnter also adds for every coin. Example: a silver coin with no bonus
             // adds 1 here and the pop-up shows +2.
-            this.StartCoroutine_Auto(this.Pop_Up_Coin_Income(num + 1));
+            this.StartCoroutine_Auto(this.Pop_Up_Coin_Income(coins_to_add + 1));
         }
     }
 
@@ -733,53 +733,53 @@ public class Pan_Player : MonoBehaviour
     /// </summary>
     public virtual bool GC_Coin_Achievement_Reached()
     {
-        int num = this.m_gamecenter_objects_collected;
+        int collected = this.m_gamecenter_objects_collected;
         bool result;
-        if (num == 5)
+        if (collected == 5)
         {
             result = true;
         }
-        else if (num == 25)
+        else if (collected == 25)
         {
             result = true;
         }
-        else if (num == 50)
+        else if (collected == 50)
         {
             result = true;
         }
-        else if (num == 100)
+        else if (collected == 100)
         {
             result = true;
         }
-        else if (num == 150)
+        else if (collected == 150)
         {
             result = true;
         }
-        else if (num == 200)
+        else if (collected == 200)
         {
             result = true;
         }
-        else if (num == 250)
+        else if (collected == 250)
         {
             result = true;
         }
-        else if (num == 300)
+        else if (collected == 300)
         {
             result = true;
         }
-        else if (num == 350)
+        else if (collected == 350)
         {
             result = true;
         }
-        else if (num == 400)
+        else if (collected == 400)
         {
             result = true;
         }
-        else if (num == 450)
+        else if (collected == 450)
         {
             result = true;
         }
-        else if (num == 500)
+        else if (collected == 500)
         {
             result = true;
         }
