@@ -42,35 +42,35 @@ public class AdSystemForSeasons : MonoBehaviour
 	/// </summary>
 	public static void refresh_ad_profile()
 	{
-		string str = "CoinDozerSeasons";
+		string profile_name = "CoinDozerSeasons";
 		if (Platforms.platform == Platform.ANDROID)
 		{
 			if (!Platforms.IsAmazon)
 			{
-				str = RuntimeServices.op_Addition(str, ".GooglePlay");
+				profile_name += ".GooglePlay";
 			}
 			else
 			{
-				str = RuntimeServices.op_Addition(str, ".Amazon");
+				profile_name += ".Amazon";
 				if (Platforms.IsAmazonUnlocked)
 				{
-					str = RuntimeServices.op_Addition(str, "Unlocked");
+					profile_name += "Unlocked";
 				}
 			}
 		}
 		else if (Platforms.platform == Platform.IOS_IPHONE)
 		{
-			str = RuntimeServices.op_Addition(str, ".iPhone");
+			profile_name += ".iPhone";
 		}
 		else if (Platforms.platform == Platform.IOS_IPAD)
 		{
-			str = RuntimeServices.op_Addition(str, ".iPad");
+			profile_name += ".iPad";
 		}
 		if (AdSystemForSeasons.s_ads_disabled)
 		{
-			str = RuntimeServices.op_Addition(str, ".NoAds");
+			profile_name += ".NoAds";
 		}
-		AdSystem.request_profile(str);
+		AdSystem.request_profile(profile_name);
 	}
 
 	private void on_application_pause(bool session_ending)
