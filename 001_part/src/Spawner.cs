@@ -883,7 +883,7 @@ public partial class Spawner : MonoBehaviour
 		return trying_to_catch_exceptions;
 	}
 
-	public virtual GameObject Get_Random_Gold_Coin_Index()
+	public virtual GameObject Get_Random_Gold_Coin()
 	{
 		// Fails on an empty list, since Range(0, 0) gives 0.
 		int weighted_random = Random.Range(0, m_gold_coins_in_game.length);
