@@ -116,9 +116,9 @@ public class CyleBexJavascriptProxy : MonoBehaviour
 		} else {
 			if (PlayerPrefs.HasKey (key + "_total_coins")) {
 				PopupMessage.show (PopupMessage.PopupType.NORMAL, "+" + number_of_coins + " Coins! in " + key, 5f);
-				int num = PlayerPrefs.GetInt (key + "_total_coins");
-				num += number_of_coins;
-				PlayerPrefs.SetInt (key + "_total_coins", num);
+				int total_coins = PlayerPrefs.GetInt (key + "_total_coins");
+				total_coins += number_of_coins;
+				PlayerPrefs.SetInt (key + "_total_coins", total_coins);
 			}
 		}
 	}

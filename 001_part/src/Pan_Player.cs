@@ -213,22 +213,22 @@ public class Pan_Player : MonoBehaviour
     public virtual void OnTriggerEnter(Collider other_collider)
     {
         GameObject game_object = other_collider.gameObject;
-        Coin component = (Coin)game_object.GetComponent(typeof(Coin));
+        Coin coin_script = (Coin)game_object.GetComponent(typeof(Coin));
 
 
-        if ((bool)component)
+        if (coin_script)
         {
             // Only plain coins (type 0) are counted for get_collected_coins. Special coins instead
             // run their effect and give their own XP.
-            if (component.m_coin_type == 0)
+            if (coin_script.m_coin_type == 0)
             {
                 GameState.progression_script.Add_XP(Progression.basic_coin_xp);
                 Pan_Player.m_collected_coins++;
             }
             else
             {
-                this.Apply_Special_Coin_Effect(component.m_coin_type);
-                if (component.m_coin_type == GameState.Silver_Coin_Index)
+                this.Apply_Special_Coin_Effect(coin_script.m_coin_type);
+                if (coin_script.m_coin_type == GameState.Silver_Coin_Index)
                 {
                     GameState.progression_script.Add_XP(Progression.silver_coin_xp);
                 }
@@ -241,7 +241,7 @@ public class Pan_Player : MonoBehaviour
                     GameState.progression_script.Add_XP(CollectionBonus.Get_Current_XP_Bonus_Value());
                 }
             }
-            this.Coin_Drop_Bonus(component.m_coin_type);
+            this.Coin_Drop_Bonus(coin_script.m_coin_type);
 
             this.StartCoroutine_Auto(this.Add_Coin_To_Player(1, false));
 
@@ -252,7 +252,7 @@ public class Pan_Player : MonoBehaviour
             // after the coin has been removed.
             GameState.spawner_script.Remove_Coin(game_object);
 
-            if (component.m_coin_type != 0)
+            if (coin_script.m_coin_type != 0)
             {
                 GameState.spawner_script.Save_Special_Coins_In_Game();
             }
